@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class CallAnotherApp : MonoBehaviour
+{
+
+    public static void OpenApp(string nameID, string url)
+    {
+        bool safe = false;
+        string packageName = nameID;
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject launchIntent = null;
+        try
+        {
+            launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", packageName);
+        }
+        catch (System.Exception)
+        {
+            safe = true;
+        }
+
+        if (safe == false && launchIntent != null)
+        {
+            currentActivity.Call("startActivity", launchIntent);
+        }
+        else
+        {
+            Application.OpenURL(url);
+        }
+        jc.Dispose();
+        currentActivity.Dispose();
+        packageManager.Dispose();
+        if (launchIntent != null)
+        {
+            launchIntent.Dispose();
+        }
+    }
+}

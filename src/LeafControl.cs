@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LeafControl : MonoBehaviour
+{
+    GameObject hitL;
+    int count;
+    [SerializeField] GameObject[] leafTranforms;
+    [SerializeField] GameObject[] leafs;
+    [SerializeField] List<GameObject> listLeaf=new List<GameObject>();
+
+    public bool changeScence;
+
+    public static LeafControl instate;
+
+    float speedBounce;
+    [SerializeField] float speedBounceDefault;
+
+    float speedRotate;
+    [SerializeField] float speedRotateDefault;
+
+    [SerializeField] float timeBounce;
+
+    [SerializeField] float timeWaitTutorial;
+
+    bool once;
+
+    private void Start()
+    {       
+        // Assumes both arrays have at least 8 entries. It saves each leaf's start position for
+        // BackToInitial.
+        for (int i = 0; i <= 7; i++)
+        {
+            leafTranforms[i].transform.position = new Vector3(leafs[i].transform.position.x, leafs[i].transform.position.y, leafs[i].transform.position.z);
+        }
+
+        instate = this;
+    }
+
+    private void Update()
+    {
+        if(StartGame.startGame)
+        {
+            // A time scale of 0 (paused) blocks pulling and the round check.
+            if (Time.timeScale != 0)
+            {
+                FallLeaf();
+                Repeat();
+            }
+        }
+    }
+
+    private void FallLeaf()
+    {
+        
+        RaycastHit hit;
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+        if (Physics.Raycast(ray, out hit))
+        {
+            hitL = hit.collider.gameObject;
+
+            if (Input.GetMouseButton(0) && hitL.tag == "leaf")
+            {
+                // A kinematic leaf is still on the branch. Clearing the flag below makes it fall
+                // and stops it being counted twice.
+                if (hitL.GetComponent<Rigidbody>().isKinematic == true)
+                {
+                    AudioManager.audio.setActiveSoundAgain("pullLeaf");
+
+                    speedBounce = speedBounceDefault;
+                    speedRotate = speedRotateDefault;
+                    hitL.transform.Rotate(Vector3.up * speedRotate * Time.deltaTime); //cho chiec la xoay khi keo
+                    hitL.transform.Translate(Vector3.up * speedBounce * Time.deltaTime);
+                    Invoke("WaitLeafBounce", timeBounce); //sau thoi gian thi cho chiec la dung xoay
+                    listLeaf.Add(hitL);
+                    
+                }
+                hitL.GetComponent<Rigidbody>().isKinematic = false;
+                
+            }
+
+            // Touching the skip button marks the tutorial done and reloads the scene.
+            if (hitL.name== "buttonSkip")
+            {
+                if( Input.GetMouseButton(0))
+                {
+                    PlayerPrefs.SetInt("tutorial", 1);
+                    SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+                }
+            }
+        }
+
+    }
+
+    void WaitLeafBounce()
+    {
+        speedBounce = 0;
+        speedRotate = 0;
+    }
+
+    private void Repeat()
+    {
+        // Eight pulled leaves end a round. This relies on each leaf being added only once.
+        if (listLeaf.Count >= 8)
+        {
+            BlenderControll.instate.checkPressTutorial = false;
+            // After the tutorial, a press hint shows if the player waits timeWaitTutorial.
+            // CanInvokePress cancels it.
+            if (PlayerPrefs.GetInt("tutorial") != 0 ) Invoke("PressButtonWaitTimeLong", timeWaitTutorial);
+            BlenderControll.instate.WaitCoverIn();
+            changeScence = true;
+            listLeaf.Clear();
+            BlenderControll.instate.finished = false;
+        }
+    }
+
+    public void BackToInitial()
+    {
+        for(int i = 0; i <= 7; i++)
+        {
+            leafs[i].GetComponent<Rigidbody>().isKinematic = true;
+            leafs[i].transform.position = new Vector3(leafTranforms[i].transform.position.x, leafTranforms[i].transform.position.y, leafTranforms[i].transform.position.z);
+            leafs[i].transform.eulerAngles = new Vector3(leafTranforms[i].transform.eulerAngles.x, leafTranforms[i].transform.eulerAngles.y, leafTranforms[i].transform.eulerAngles.z);
+            leafs[i].transform.localScale = new Vector3(leafTranforms[i].transform.localScale.x, leafTranforms[i].transform.localScale.y, leafTranforms[i].transform.localScale.z);         
+        }
+
+        // Clearing this stops ControlBackground from scheduling more downward moves.
+        changeScence = false;
+    }
+
+    public void PressButtonWaitTimeLong()
+    {
+        GM_Koala_3.instate.tutorialWaitTime.SetActive(true);
+        // The hint hand is moved only the first time. After that it no longer sits under tutorial.
+        if (!once)
+        {
+            GM_Koala_3.instate.tutorial.transform.GetChild(0).transform.SetParent(GM_Koala_3.instate.tutorialWaitTime.transform);
+            once = true;
+        }
+        GM_Koala_3.instate.tutorialWaitTime.transform.GetChild(0).gameObject.SetActive(true);
+        GM_Koala_3.instate.tutorialWaitTime.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("isPress", true);
+    }
+  
+    public void CanInvokePress()
+    {
+        CancelInvoke("PressButtonWaitTimeLong");
+    }
+}
