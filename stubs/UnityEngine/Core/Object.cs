@@ -35,6 +35,11 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
 
+		public static T FindObjectOfType<T>() where T : Object {
+			foreach (T c in Engine.Components<T>()) if (!(c is Component k) || k.gameObject.activeInHierarchy) return c;
+			return null;
+		}
+
 		public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }

@@ -94,7 +94,13 @@ namespace UnityEngine.SceneManagement {
 		public static void LoadScene(string name) { Engine.RequestLoad(name); }
 		public static void LoadScene(int index) { Application.LoadLevel(index); }
 		public static void LoadScene(string name, LoadSceneMode mode) { Engine.RequestLoad(name); }
+		public static void LoadScene(int index, LoadSceneMode mode) { Application.LoadLevel(index); }
 		public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoadAsync(name);
 		public static Scene GetActiveScene() => new Scene();
 	}
+}
+
+namespace UnityEngine.SocialPlatforms {
+	/// <summary>The namespace is imported by a script; nothing in it is used.</summary>
+	enum TimeScope { Today, Week, AllTime }
 }
