@@ -18,6 +18,7 @@ namespace Example {
 					if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 				type.TypeInitializer?.Invoke(null, null);
 			}
+			Store.Reset();
 			Scenes.Register();
 		}
 
