@@ -1,5 +1,6 @@
 // The host's part of the engine: starts a scene and carries out the user's commands (touches, keys, waits).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -15,12 +16,19 @@ namespace Example {
 			foreach (Type type in typeof(AudioManager).Assembly.GetTypes()) {
 				if (type.IsGenericTypeDefinition) continue;
 				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+					if (!field.IsLiteral && !field.IsInitOnly) {
+						if (!initial.ContainsKey(field)) initial[field] = Copy(field.GetValue(null));
+						field.SetValue(null, Copy(initial[field]));
+					}
 			}
 			Store.Reset();
 			Scenes.Register();
 		}
+
+		// Each static field's value when first seen (its initializer's; a type initializer cannot run again),
+		// arrays copied so that a run's changes stay out of it.
+		static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+		static object Copy(object value) => value is Array array ? array.Clone() : value;
 
 		public static void SetScreen(int width, int height) { Screen.SetResolution(width, height, true); }
 

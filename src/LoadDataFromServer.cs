@@ -144,6 +144,10 @@ public class LoadDataFromServer : MonoBehaviour {
             infomationApp[i].Title = infomation["notifications"][i]["Title"].ToString();
             infomationApp[i].URL = infomation["notifications"][i]["URL"].ToString();
         }
+        if (countState >= size * 3)
+        {
+            isDone = true;
+        }
     }
 
     IEnumerator LoadFileJson()
@@ -210,6 +214,7 @@ public class LoadDataFromServer : MonoBehaviour {
                 byte[] infomation = File.ReadAllBytes(path);
                 if (img.LoadImage(infomation) == true)
                 {
+                    countState++;
                     return img;
                 }
                 else

@@ -19,6 +19,7 @@ public class SaveStar : MonoBehaviour
     {
         CountAllStar();
         OpenAnimals();       
+        AutoSlide();
 	}
 
     void AutoSlide()

@@ -57,6 +57,7 @@ public class Scroll : MonoBehaviour
 	void Update () 
     {
         SavePosition();
+        AnimationControlMenu();
         if (!ButtonUIMenu.isPause)
         {
             Slide();

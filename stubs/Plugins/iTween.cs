@@ -2,7 +2,8 @@
 // ScaleTo with (object, vector, seconds), Stop(object), Count(object) and the component's `method`
 // field ("to" or "add"). Each tween is an iTween component on the moved object: it moves linearly on
 // scaled time in Update, lands exactly on its end value, then removes itself. A new move (MoveTo or
-// MoveAdd) replaces a running move on the same object, a new ScaleTo a running ScaleTo.
+// MoveAdd) replaces a running move on the same object, a new ScaleTo a running ScaleTo; the same
+// tween asked for again keeps the running one.
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -57,7 +58,12 @@ public class iTween : MonoBehaviour
 	{
 		foreach (iTween running in go.GetComponents<iTween>())
 			if (!running.done && running.scale == scale)
+			{
+				// The same tween asked for again (a script asking each frame) leaves the running one be, as iTween does.
+				if (running.method == method && running.target == value && running.duration == time)
+					return;
 				running.Finish();
+			}
 		iTween tween = go.AddComponent<iTween>();
 		tween.scale = scale;
 		tween.method = method;

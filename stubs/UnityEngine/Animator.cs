@@ -88,8 +88,10 @@ namespace UnityEngine
                 triggers.Add(name);
         }
 
+        /// <summary>Ignored on an inactive object, as Unity's Animator is not playing then.</summary>
         public void SetBool(string name, bool value)
         {
+            if (!gameObject.activeInHierarchy) return;
             if (bools == null) bools = new Dictionary<string, bool>();
             bool old;
             bools.TryGetValue(name, out old);

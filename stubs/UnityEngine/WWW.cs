@@ -9,7 +9,19 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
+        /// <summary>
+        /// Sends later requests through the proxy at that address (null: the machine's setting again). A process
+        /// reads http_proxy once, so a test that starts a server of its own points the game at it here.
+        /// </summary>
+        public static void UseProxy(string address)
+        {
+            HttpClientHandler handler = new HttpClientHandler();
+            if (address != null)
+                handler.Proxy = new System.Net.WebProxy(address);
+            client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+        }
 
         readonly Task<Result> task;
         Texture2D tex;

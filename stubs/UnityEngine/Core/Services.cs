@@ -31,7 +31,12 @@ namespace UnityEngine {
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
-		public static string streamingAssetsPath = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
+		static string streamingAssets = Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets");
+		/// <summary>The game's StreamingAssets folder, which a built game always has: made when missing.</summary>
+		public static string streamingAssetsPath {
+			get { Directory.CreateDirectory(streamingAssets); return streamingAssets; }
+			set { streamingAssets = value; }
+		}
 		public static string bundleIdentifier = "com.example.koalagames";
 		public static string version = "1.0";
 		public static int targetFrameRate = -1;
