@@ -153,7 +153,7 @@ namespace Example {
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null) line += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
-			if (sprite != null) line += " sprite=" + (sprite.sprite == null ? "none" : sprite.sprite.name) + (sprite.enabled ? "" : " (hidden)");
+			if (sprite != null) line += " sprite=" + (sprite.sprite == null ? "none" : sprite.sprite.name + " " + sprite.sprite.texture.width + "x" + sprite.sprite.texture.height) + (sprite.enabled ? "" : " (hidden)");
 			Image image = go.GetComponent<Image>();
 			if (image != null) line += " sprite=" + (image.sprite == null ? "none" : image.sprite.name) + string.Format(CultureInfo.InvariantCulture, " fill={0:0.##}", image.fillAmount);
 			SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();

@@ -43,7 +43,8 @@ namespace Tests {
 			Begin(tutorial: true);
 			Assert.True(Get("buttonSkip").activeSelf);
 			Assert.False(Get("ButtonPause").activeSelf);
-			Assert.True(Get("Index1(Clone)") != null && Get("Tutorial").activeSelf);
+			Landed();
+			Assert.True(Get("Index3(Clone)") != null && Get("Tutorial").activeSelf);
 			Round();
 			Assert.True(Printed("sound eat"));
 			Run("wait 0.5");

@@ -11,9 +11,11 @@ namespace Tests {
 			Run("click Button_Play", "wait 5");
 		}
 
+		void Pull() => Run(Enumerable.Range(1, 8).Select(i => "click Leaf" + i).ToArray());
+
 		/// <summary>Pulls the eight leaves, waits for the cover, holds the button, lets the round come back.</summary>
 		void Round(float hold) {
-			Run(Enumerable.Range(1, 8).Select(i => "click Leaf" + i).ToArray());
+			Pull();
 			Run("wait 3", "press button", "wait " + hold, "release", "wait 4");
 		}
 
@@ -24,10 +26,11 @@ namespace Tests {
 			Play(false);
 			Assert.True(Shown("buttonSkip"));
 			Assert.False(Shown("ButtonPause"));
-			Run(Enumerable.Range(1, 8).Select(i => "click Leaf" + i).ToArray());
-			Run("wait 5");
+			Pull();
+			Run("wait 6");
 			Assert.Equal("Press", GameObject.Find("Hand").GetComponent<Animator>().CurrentState);
-			Run("press button", "wait 0.1", "release", "wait 5");
+			Assert.True(GameObject.Find("ImageUITime").GetComponent<UnityEngine.UI.Image>().fillAmount >= 0.95f);
+			Run("press button", "wait 2", "release", "wait 5");
 			Assert.Equal(1, Count("sound eatPoint"));
 			Assert.Equal(0, Count("sound minusPoint"));
 			Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
@@ -80,7 +83,7 @@ namespace Tests {
 		[Fact]
 		public void WaitingWithoutPressingShowsThePressHint() {
 			Play(true);
-			Run(Enumerable.Range(1, 8).Select(i => "click Leaf" + i).ToArray());
+			Pull();
 			Run("wait 3");
 			Assert.False(Shown("TutorialWaitTime"));
 			Run("wait 2");

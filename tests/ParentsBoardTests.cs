@@ -40,8 +40,8 @@ namespace Tests {
 			for (int i = 0; i < 4; i++) AssertWrapped(Text("Fact" + (i + 1)), facts[i], 44);
 			string[] textNames = { "TextAbout", "TextRateUs", "TextContact" };
 			for (int i = 0; i < 3; i++) AssertWrapped(Text(textNames[i]), texts[i], 68);
-			Assert.Equal("for_parent_VietNamese", GameObject.Find("TitleForParent").GetComponent<SpriteRenderer>().sprite.name);
-			Assert.Equal("contact_hold_VietNamese", GameObject.Find("ContactHold").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal("for_parent_vi", GameObject.Find("TitleForParent").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal("contact_hold_vi", GameObject.Find("ContactHold").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Equal("icon_our_game_3", GameObject.Find("IconOurGame3").GetComponent<SpriteRenderer>().sprite.name);
 			NoException();
 		}
@@ -96,7 +96,7 @@ namespace Tests {
 			Start("MainMenu");
 			Run((NextLanguage + "|click ButtonSetting|wait 1").Split('|'));
 			Assert.Equal(new[] { false, false, true }, new[] { "English", "French", "VietNamese" }.Select(l => GameObject.Find("AboutPage_" + l) != null));
-			Assert.Equal("about_lable_VietNamese", GameObject.Find("TextLable").GetComponent<UnityEngine.UI.Image>().sprite.name);
+			Assert.Equal("about_lable_vi", GameObject.Find("TextLable").GetComponent<UnityEngine.UI.Image>().sprite.name);
 			Run("click ButtonFacebook", "click ButtonTwitter");
 			Submit();
 			Assert.True(Printed("url https://www.facebook.com/sampleplaychannel/"));

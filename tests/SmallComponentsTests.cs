@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests {
 	/// <summary>Screen fitting, the effect helpers, the menu animals, and the two components no scene holds.</summary>
 	public class SmallComponentsTests : GameTest {
-		Dictionary<string, float> CameraSizes() => Engine.Components<Camera>().ToDictionary(c => c.name, c => c.orthographicSize);
+		static Dictionary<string, float> CameraSizes() => Engine.Components<Camera>().ToDictionary(c => c.name, c => c.orthographicSize);
 		static Transform[] Bars() => Camera.main.transform.Cast<Transform>().Where(t => t.name == "BlackBar(Clone)").ToArray();
 
 		[Fact]

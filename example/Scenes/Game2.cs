@@ -44,7 +44,7 @@ namespace Example {
 				balloons.Add(balloon);
 			}
 
-			GameObject chipmunk = Obj("Chipmunk", null, 6.5f, 19.5f);
+			GameObject chipmunk = Obj("Chipmunk", null, 6.5f, 19f);
 			SkeletonAnimation chipmunkSkeleton = Skeleton(chipmunk, ("idle", 2f), ("run_in", 1f), ("run_in2", 0.8f));
 			GameObject hand = Obj("HandChipmunk", chipmunk, -0.5f, 0.5f);
 			GameObject pineNut = Sprite("pineNut", hand, 0, 0, -2);
@@ -112,7 +112,7 @@ namespace Example {
 
 		/// <summary>Branches by their tip: the sign of x is the trunk's side, |x| how far in they reach.</summary>
 		static readonly (float x, float y)[] game2Branches = {
-			(2.5f, 5), (-2.4f, 10), (2.6f, 14.5f), (2.4f, 20), (-2.5f, 25), (2.6f, 30), (-2.4f, 35), (-2.6f, 40), (2.4f, 45),
+			(2.5f, 5), (-2.4f, 10), (2.6f, 15), (2.4f, 20), (-2.5f, 25), (2.6f, 30), (-2.4f, 35), (-2.6f, 40), (2.4f, 45),
 			(-2.5f, 50), (2.5f, 55), (-2.6f, 62), (2.4f, 65), (-2.5f, 68), (2.6f, 73), (-2.5f, 78), (2.7f, 83),
 		};
 

@@ -10,7 +10,7 @@ namespace Example {
 			GameUIParts ui = GameUI(2, "Koala_game3", ("pullLeaf", 0.5f), ("pressButton", 0.3f), ("blenderRun", 1.5f), ("eatPoint", 1f),
 				("minusPoint", 1f), ("Water", 1f), ("cup", 0.5f));
 
-			GameObject background = Sprite("Background", null, 0, -9, 5);
+			GameObject background = Sprite("Background", null, 0, -9);
 			GameObject branch = Obj("Branch", background, 0, 12);
 			SkeletonAnimation leafSkeleton = Skeleton(branch, ("leaf_in", 1f), ("leaf_idle", 2f));
 			leafSkeleton.timeScale = 0;

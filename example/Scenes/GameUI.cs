@@ -9,11 +9,8 @@ namespace Example {
 	public class GameUIParts {
 		/// <summary>`Main Camera` (tag MainCamera, orthographic size 5 at z -10); the UI rides on it, so a scene may move it.</summary>
 		public GameObject MainCamera;
-		/// <summary>The UI root under the camera (world z -5, nearer than the game at z 0).</summary>
-		public GameObject UI;
-		public UIControl Control;
-		/// <summary>`MissionBoard` (shown at the start), `MenuPause`, `Fail_Board` (hidden).</summary>
-		public GameObject MissionBoard, PauseMenu, FailBoard;
+		/// <summary>`MissionBoard` (shown at the start) and `Fail_Board` (hidden).</summary>
+		public GameObject MissionBoard, FailBoard;
 		/// <summary>`MenuComplete` (hidden) with the game's end script (EndGame9_1 for game 1, EndGameKoala3 for game 3);
 		/// null for game 2.</summary>
 		public GameObject MenuComplete;
@@ -21,13 +18,10 @@ namespace Example {
 		public GameObject ButtonPause, ButtonSkip;
 		/// <summary>`BarTime`, at local x 0 in its frame, to be moved to x -18 (null for game 2).</summary>
 		public GameObject BarTime;
-		/// <summary>The score display `Score` (GetScoreGame's scoreObject).</summary>
-		public GameObject Score;
 		/// <summary>The score pop prefab `MinusPlus` (ScorePopEffect, Animator), showing +1 unless set.</summary>
 		public GameObject ScorePop;
 		/// <summary>An inactive holder: templates under it stand in for prefabs (their clones come out active).</summary>
 		public GameObject Prefabs;
-		public AudioManager Sounds;
 	}
 
 	public static partial class Scenes {
@@ -59,11 +53,11 @@ namespace Example {
 			Set(resolution, "camOrthographic", new[] { main, blur, uiCamera });
 			Set(resolution, "camPerspective", new Camera[0]);
 			Set(resolution, "blackBar", blackBar);
-			p.Sounds = Sounds(uiSounds.Concat(gameSounds).ToArray());
+			Sounds(uiSounds.Concat(gameSounds).ToArray());
 			Add<GoogleMobileAdsControl>(Obj("GoogleMobileAdsControl"));
 			ButtonEffect();
 
-			GameObject ui = p.UI = Obj("UI", p.MainCamera, 0, 0, 5);
+			GameObject ui = Obj("UI", p.MainCamera, 0, 0, 5);
 			p.ButtonPause = UiButton("ButtonPause", ui, -8, 4.2f, "UIButtonMove");
 			if (gameIndex != 1) {
 				p.ButtonSkip = Sprite("buttonSkip", ui, 8, -4.2f, order: 5);
@@ -72,10 +66,9 @@ namespace Example {
 				GameObject frame = Sprite("TimeBar", ui, 0, 4.3f, order: 5);
 				p.BarTime = Sprite("BarTime", frame, 0, 0, -0.1f, order: 6);
 			}
-			p.Score = Sprite("Score", ui, 7, 4.2f, order: 5);
-			TextMesh scoreText = Text(Obj("ScoreText", p.Score, 0.8f, 0, -0.1f), "0");
-			Add<GetScoreGame>(p.Score, g => g.scoreObject = p.Score);
-			Set(p.Score.GetComponent<GetScoreGame>(), "m_scoreText", scoreText);
+			GameObject score = Sprite("Score", ui, 7, 4.2f, order: 5);
+			TextMesh scoreText = Text(Obj("ScoreText", score, 0.8f, 0, -0.1f), "0");
+			Set(Add<GetScoreGame>(score, g => g.scoreObject = score), "m_scoreText", scoreText);
 
 			GameObject notice = Sprite("NoticeEndGame", ui, 0, 1, -1, order: 15);
 			NoticeEndGame noticeEnd = Add<NoticeEndGame>(notice);
@@ -108,17 +101,17 @@ namespace Example {
 			UiButton("Button_Play", missionBoard, 0, -3);
 			UiButton("Button_Quit", missionBoard, 3, -3);
 
-			p.PauseMenu = Obj("MenuPause", ui, 0, 0, -2);
-			GameObject pauseBoard = UiBoard(p.PauseMenu, "BoardPause");
+			GameObject pause = Obj("MenuPause", ui, 0, 0, -2);
+			GameObject pauseBoard = UiBoard(pause, "BoardPause");
 			GameObject pauseLabel = Sprite("LabelPause", pauseBoard, 0, 3.5f, -0.1f, order: 21);
 			UiButton("ButtonPlay", pauseBoard, -3, -2);
 			UiButton("ButtonReplay", pauseBoard, 0, -2);
 			UiButton("ButtonPower", pauseBoard, 3, -2);
-			GameObject sound = UiButton("ButtonSound", p.PauseMenu, 0, 1);
+			GameObject sound = UiButton("ButtonSound", pause, 0, 1);
 			Sprite("SoundOff", sound, 0, 0, -0.1f, order: 23).GetComponent<SpriteRenderer>().enabled = false;
 			Sprite("SoundOn", sound, 0, 0, -0.1f, order: 23);
-			Add<ScreenCapture>(p.PauseMenu, s => { s.menu = pauseBoard; s.blur = blur.gameObject; s.screenShort = blurTexture; });
-			p.PauseMenu.SetActive(false);
+			Add<ScreenCapture>(pause, s => { s.menu = pauseBoard; s.blur = blur.gameObject; s.screenShort = blurTexture; });
+			pause.SetActive(false);
 
 			p.FailBoard = Obj("Fail_Board", ui, 0, 0, -2);
 			GameObject failBoard = UiBoard(p.FailBoard, "BoardFail");
@@ -136,9 +129,9 @@ namespace Example {
 			}
 
 			GameObject control = Obj("UIControl");
-			p.Control = Add<UIControl>(control, c => {
+			Add<UIControl>(control, c => {
 				c.nameSceneMainGame = sceneName;
-				c.menu = p.PauseMenu; c.menuFail = p.FailBoard; c.menuMission = p.MissionBoard; c.mainCamera = p.MainCamera;
+				c.menu = pause; c.menuFail = p.FailBoard; c.menuMission = p.MissionBoard; c.mainCamera = p.MainCamera;
 			});
 			Add<MenuAchievement>(control, m => { m.index = gameIndex; m.mission1 = missions[0]; m.mission2 = missions[1]; m.mission3 = missions[2]; });
 			LanguageInGame language = Add<LanguageInGame>(control);

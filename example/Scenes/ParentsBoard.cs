@@ -10,9 +10,6 @@ namespace Example {
 	public static partial class Scenes {
 		static readonly string[] Languages = Enum.GetNames(typeof(LanguageManager.LanguageGame));
 
-		/// <summary>Per language: the sprite named NAME_LANGUAGE.</summary>
-		static UnityEngine.Sprite[] ArtPerLanguage(string name) => Languages.Select(l => Art(name + "_" + l)).ToArray();
-
 		static TextAsset[] TextsPerLanguage(string name) => Languages.Select(l => (TextAsset)Resources.Load(name + "_" + l)).ToArray();
 
 		static GameObject ParentButton(string name, GameObject parent, float x, float y) {
@@ -65,11 +62,11 @@ namespace Example {
 				("m_funFactHold", funFactHold, "fun_fact_hold"), ("m_contact", contact, "contact"), ("m_contactHold", contactHold, "contact_hold") };
 			foreach (var s in sprites) {
 				Set(parent, s.field, s.shown.GetComponent<SpriteRenderer>());
-				Set(parent, s.field + "Sprite", ArtPerLanguage(s.art));
+				Set(parent, s.field + "Sprite", UiArt(s.art));
 			}
 		}
 
-		static GameObject UI(string name, GameObject parent) {
+		static GameObject UiObject(string name, GameObject parent) {
 			GameObject go = RectTransform.NewObject(name);
 			go.transform.SetParent(parent.transform, false);
 			return go;
@@ -78,16 +75,16 @@ namespace Example {
 		/// <summary>The About board: a scroll view with one page per language, the language's label, and the
 		/// Facebook, Twitter, Youtube and Website buttons.</summary>
 		static partial void BuildAboutBoard(GameObject settingsBoard) {
-			GameObject board = UI("AboutBoard", settingsBoard);
+			GameObject board = UiObject("AboutBoard", settingsBoard);
 			AboutBoardControl about = Add<AboutBoardControl>(board);
-			GameObject view = UI("ScrollView", board);
-			RectTransform[] pages = Languages.Select(l => (RectTransform)UI("AboutPage_" + l, view).transform).ToArray();
+			GameObject view = UiObject("ScrollView", board);
+			RectTransform[] pages = Languages.Select(l => (RectTransform)UiObject("AboutPage_" + l, view).transform).ToArray();
 			foreach (string name in new[] { "ButtonFacebook", "ButtonTwitter", "ButtonYoutube", "ButtonWebsite" })
-				Add<Button>(UI(name, board)).onClick.AddListener(() => about.OnButtonClick(name));
+				Add<Button>(UiObject(name, board)).onClick.AddListener(() => about.OnButtonClick(name));
 			Set(about, "_scrollViewRect", Add<ScrollRect>(view));
 			Set(about, "_contents", pages);
-			Set(about, "_textLable", Add<Image>(UI("TextLable", board)));
-			Set(about, "_spriteLable", ArtPerLanguage("about_lable"));
+			Set(about, "_textLable", Add<Image>(UiObject("TextLable", board)));
+			Set(about, "_spriteLable", UiArt("about_lable"));
 			Set(about, "_boardConfirm", Engine.Objects.First(o => o.name == "BoardConfirm"));
 		}
 	}
