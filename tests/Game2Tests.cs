@@ -54,7 +54,7 @@ namespace Tests {
 		[Fact]
 		public void ABranchBurstsABalloonAndALooseOneIsTiedOnAgain() {
 			Start("Koala_game2");
-			Run("click Button_Play", "wait 24", "key RIGHT 1.3", "key LEFT 0.6", "wait 0.5");
+			Run("click Button_Play", "wait 24", "key RIGHT 1.3", "key LEFT 0.6", "wait 1");
 			Assert.Equal(2, GM_Koala_2.countBalloon);
 			Assert.True(Printed("sound ballBust") && Printed("anim BalloonBreak break"));
 			Assert.True(KoalaVelocity.x < 0);

@@ -13,9 +13,11 @@ namespace Tests {
 			Assert.Equal(0, Time.timeScale);
 			Assert.False(Printed("sound 123Start"));
 			Assert.False(Get("ButtonPause").activeSelf);
+			Assert.True(Get("BlurTexture").activeSelf);
+			Assert.Equal(0.5f, Get("BlurCamera").GetComponent<Camera>().depth);
 			Run("click Button_Play", "wait 1");
 			Assert.Equal(1, Time.timeScale);
-			Assert.False(Get("MissionBoard").activeSelf);
+			Assert.False(Get("MissionBoard").activeSelf || Get("BlurTexture").activeSelf);
 			Assert.True(Get("ButtonPause").activeSelf && Printed("sound 123Start"));
 			NoException();
 		}
@@ -54,6 +56,7 @@ namespace Tests {
 			Assert.False(StartGame.startGame);
 			Assert.True(Printed("sound MenuSound"));
 			Assert.True(Get("BoardPause").activeInHierarchy && Get("BlurTexture").activeSelf);
+			Assert.False(Get("BlurCamera").activeSelf);
 			Run("wait 2");
 			Assert.Equal(bar, Bar);
 			Run("click ButtonPlay", "wait 1");

@@ -8,7 +8,7 @@ using static Example.Kit;
 namespace Example {
 	public static partial class Scenes {
 		/// <summary>The koala's landing point under the house; the climb is drawn to it from 15 below.</summary>
-		public const float Game2Destination = 95;
+		const float Game2Destination = 95;
 
 		static partial void BuildKoala_game2() {
 			GameUIParts ui = GameUI(1, "Koala_game2", ("walk", 1.5f), ("throw", 0.5f), ("ballBust", 0.5f), ("eatPoint", 0.4f),
@@ -25,8 +25,7 @@ namespace Example {
 			Add<PolygonCollider2D>(koala, c => { c.points = Square(0.7f, 0.5f); c.enabled = false; });
 			GameObject shadow = Sprite("Shadow", null, -3, -3.9f, 0.5f);
 
-			GameObject prefabs = ui.Prefabs;
-			SkeletonAnimation balloonBreak = Skeleton(Obj("BalloonBreak", null, 0, -20), ("break", 0.4f));
+			SkeletonAnimation balloonBreak = Skeleton(Obj("BalloonBreak"), ("break", 0.4f));
 			Transform[] slots = new Transform[3];
 			List<GameObject> balloons = new List<GameObject>();
 			string[] colours = { "green", "red", "pink" };
@@ -101,7 +100,7 @@ namespace Example {
 				Set(k, "destination", destination.transform);
 				Set(k, "timeWaitStart", 1.5f);
 				Set(k, "between", 0.5f);
-				k.particleStar = StarParticle(prefabs);
+				k.particleStar = StarParticle(ui.Prefabs);
 			});
 
 			GameObject tree = Obj("Tree");

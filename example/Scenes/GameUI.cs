@@ -46,7 +46,6 @@ namespace Example {
 			Camera uiCamera = Camera("UICamera", depth: 1, main: false, parent: p.MainCamera);
 			blur.transform.localPosition = uiCamera.transform.localPosition = Vector3.zero;
 			Add<BlurSetting>(blur.gameObject);
-			blur.gameObject.SetActive(false);
 			GameObject blackBar = Obj("BlackBar", p.Prefabs);
 			Add<SpriteRenderer>(blackBar, r => r.sprite = Art("black_bar", 2000, 200));
 			AllResolution resolution = Add<AllResolution>(p.MainCamera);
