@@ -85,6 +85,17 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void TheCreeperClimbsWithTheKoalaAndBurstsABalloonWithoutAPush() {
+			Start("Koala_game2");
+			Run("click Button_Play", "wait 23.2", "key LEFT 0.6");
+			Assert.Equal(new Vector3(-5, 40, 0), GameObject.Find("Creeper").transform.position);
+			Assert.Equal(new Vector3(-6.5f, 35, 0), GameObject.Find("Chipmunk").transform.position);
+			Assert.Equal(2, GM_Koala_2.countBalloon);
+			Assert.True(Printed("sound ballBust"));
+			Assert.Equal(Vector2.zero, KoalaVelocity);
+		}
+
+		[Fact]
 		public void APineNutOnABalloonPushesTheKoalaAwayFromTheChipmunk() {
 			Start("Koala_game2");
 			Run("click Button_Play", "wait 16.2", "key RIGHT 0.6");
