@@ -39,6 +39,7 @@ namespace Tests {
 			Assert.Equal(0, Playing("pop"));
 			NoException();
 		}
+
 		[Fact]
 		public void MuteCarriesToTheNextSceneAndClearMuteRestoresItsVolumes() {
 			TwoScenes();

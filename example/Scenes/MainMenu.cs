@@ -23,7 +23,8 @@ namespace Example {
 			Camera main = Camera("Main Camera");
 			Sounds(("Menu_character_board_in", 1f), ("RabbitWaving", 2f), ("BearWaving", 2f), ("FoxWaving", 2f),
 				("RabbitTouch01", 1.5f), ("RabbitTouch02", 1.5f), ("BearTouch01", 1.5f), ("BearTouch02", 1.5f),
-				("FoxTouch01", 1.5f), ("FoxTouch02", 1.5f), ("SoundSlider", 0.5f));
+				("FoxTouch01", 1.5f), ("FoxTouch02", 1.5f), ("SoundSlider", 0.5f), ("ClickButton", 0.3f));
+			ButtonEffect();
 			Add<Purchaser>(Obj("Purchaser"));
 
 			GameObject background = Sprite("Background", null, 0, 0, 10, "menu_background", -10);
@@ -40,8 +41,12 @@ namespace Example {
 			GameObject buttonForParent = MenuTouchable("ButtonForParent", null, 8, 4.2f);
 			GameObject buttonMoreGame = MenuTouchable("ButtonMoreGame", null, 6.5f, 4.2f);
 			MenuTouchable("ButtonCinematic", null, -6.5f, 4.2f);
-			MenuTouchable("ButtonPreviewSlide", null, -8, 0);
-			MenuTouchable("ButtonNextSlide", null, 8, 0);
+			foreach (GameObject slide in new[] { MenuTouchable("ButtonPreviewSlide", null, -8, 0), MenuTouchable("ButtonNextSlide", null, 8, 0) }) {
+				slide.tag = "ButtonSlide";
+				Sprite("Pressed", slide, 0, 0, -0.1f, order: 6).SetActive(false);
+			}
+			buttonSetting.tag = "ButtonSetting";
+			foreach (string part in new[] { "Icon", "Frame", "Shadow" }) Sprite(part, buttonSetting, 0, 0, -0.1f, order: 6);
 
 			// Prefabs: active templates under an inactive holder, so that their clones are active.
 			GameObject prefabs = Obj("Prefabs");
