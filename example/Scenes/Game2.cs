@@ -100,7 +100,7 @@ namespace Example {
 				Set(k, "destination", destination.transform);
 				Set(k, "timeWaitStart", 1.5f);
 				Set(k, "between", 0.5f);
-				k.particleStar = StarParticle(ui.Prefabs);
+				k.particleStar = Effect("StarParticle", ui.Prefabs, 0.2f, 0.3f, 0.3f);
 			});
 
 			GameObject tree = Obj("Tree");
@@ -135,23 +135,6 @@ namespace Example {
 			GameObject inner = Obj("star", star);
 			inner.tag = "star";
 			Box2D(inner, 0.6f, 0.6f);
-		}
-
-		/// <summary>The star prefab's particle: a burst in a random direction and a turning sparkle stopped after a while,
-		/// each removed when its particles are gone, and their holder when both are.</summary>
-		static GameObject StarParticle(GameObject prefabs) {
-			GameObject effect = Obj("StarParticle", prefabs);
-			GameObject burst = Obj("Burst", effect);
-			Add<ParticleSystem>(burst, p => { p.duration = 0.2f; p.startLifetime = 0.3f; });
-			Add<CFX_AutoDestructShuriken>(burst);
-			Add<CFX_Demo_RandomDir>(burst, r => r.max = new Vector3(0, 0, 360));
-			GameObject sparkle = Obj("Sparkle", effect);
-			Add<ParticleSystem>(sparkle, p => { p.loop = true; p.startLifetime = 0.3f; });
-			Add<CFX2_AutoRotate>(sparkle, r => r.speed = new Vector3(0, 0, 180));
-			Add<CFX_AutoStopLoopedEffect>(sparkle, s => s.effectDuration = 0.3f);
-			Add<CFX_AutoDestructShuriken>(sparkle);
-			Add<CFX_AutodestructWhenNoChildren>(effect);
-			return effect;
 		}
 
 		static Vector2[] Square(float halfWidth, float halfHeight) => new[] {

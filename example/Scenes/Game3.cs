@@ -52,7 +52,7 @@ namespace Example {
 				Set(b, "MinusPlus", ui.ScorePop);
 				Set(b, "UIFull", uiFull);
 				Set(b, "ImageUITime", image);
-				Set(b, "particleEffect", SuccessParticle(ui.Prefabs));
+				Set(b, "particleEffect", Effect("CFX_Success", ui.Prefabs, 0.3f, 0.5f, 1f));
 				Set(b, "speedUp", 0.015f);
 				Set(b, "timeFix", 1f);
 			});
@@ -89,22 +89,6 @@ namespace Example {
 			hand.AddState("Press", 1, true);
 			hand.AddTransition("Idle", "isClawLeaf", "ClawLeaf");
 			hand.AddTransition("Idle", "isPress", "Press");
-		}
-
-		/// <summary>The success prefab: a burst in a random direction and a looped sparkle stopped after a while,
-		/// each removed when its particles are gone, and their holder when both are.</summary>
-		static GameObject SuccessParticle(GameObject prefabs) {
-			GameObject effect = Obj("CFX_Success", prefabs);
-			GameObject burst = Obj("Burst", effect);
-			Add<ParticleSystem>(burst, p => { p.duration = 0.3f; p.startLifetime = 0.5f; });
-			Add<CFX_AutoDestructShuriken>(burst);
-			Add<CFX_Demo_RandomDir>(burst, r => r.max = new Vector3(0, 0, 360));
-			GameObject sparkle = Obj("Sparkle", effect);
-			Add<ParticleSystem>(sparkle, p => { p.loop = true; p.startLifetime = 0.5f; });
-			Add<CFX_AutoStopLoopedEffect>(sparkle, s => s.effectDuration = 1f);
-			Add<CFX_AutoDestructShuriken>(sparkle);
-			Add<CFX_AutodestructWhenNoChildren>(effect);
-			return effect;
 		}
 	}
 }

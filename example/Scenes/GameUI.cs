@@ -143,6 +143,23 @@ namespace Example {
 			return p;
 		}
 
+		/// <summary>An effect prefab under prefabs: a burst in a random direction and a turning looped sparkle stopped
+		/// after stopAfter s, each removed when its particles are gone, and their holder when both are.</summary>
+		static GameObject Effect(string name, GameObject prefabs, float burstDuration, float lifetime, float stopAfter) {
+			GameObject effect = Obj(name, prefabs);
+			GameObject burst = Obj("Burst", effect);
+			Add<ParticleSystem>(burst, p => { p.duration = burstDuration; p.startLifetime = lifetime; });
+			Add<CFX_AutoDestructShuriken>(burst);
+			Add<CFX_Demo_RandomDir>(burst, r => r.max = new Vector3(0, 0, 360));
+			GameObject sparkle = Obj("Sparkle", effect);
+			Add<ParticleSystem>(sparkle, p => { p.loop = true; p.startLifetime = lifetime; });
+			Add<CFX2_AutoRotate>(sparkle, r => r.speed = new Vector3(0, 0, 180));
+			Add<CFX_AutoStopLoopedEffect>(sparkle, s => s.effectDuration = stopAfter);
+			Add<CFX_AutoDestructShuriken>(sparkle);
+			Add<CFX_AutodestructWhenNoChildren>(effect);
+			return effect;
+		}
+
 		/// <summary>The UIButtonEffect that lives on across scenes (the first one made; later ones remove themselves),
 		/// with its stand-in parent `NewUI`.</summary>
 		public static void ButtonEffect() {
