@@ -110,7 +110,6 @@ namespace UnityEngine {
 			destroys.RemoveAll(d => d.obj == null);
 			int index = scenes.FindIndex(s => s.name == name);
 			sceneName = name; sceneIndex = index;
-			Time.levelStart = Time.time;
 			Print("scene " + name);
 			Build(scenes[index].build);
 		}
@@ -283,7 +282,6 @@ namespace UnityEngine {
 		internal static void CancelInvokes(MonoBehaviour target, string method) {
 			invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour target, string method) => invokes.Any(i => i.target == (object)target && i.method == method);
 
 		static void RunInvokes() {
 			for (int guard = 0; guard < 10000; guard++) {

@@ -12,20 +12,14 @@ namespace UnityEngine {
 		public static float deltaTime => Engine.FrameTime * timeScale;
 		public static float smoothDeltaTime => deltaTime;
 		public static float unscaledDeltaTime => Engine.FrameTime;
-		public static float unscaledTime => Engine.frame * Engine.FrameTime;
-		public static float realtimeSinceStartup => unscaledTime;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount => Engine.frame;
-		internal static float levelStart;
-		public static float timeSinceLevelLoad => time - levelStart;
 		internal static void Advance() { time += deltaTime; }
-		internal static void Reset() { time = 0; timeScale = 1; levelStart = 0; }
+		internal static void Reset() { time = 0; timeScale = 1; }
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Engine.Print("log " + message); }
 		public static void LogWarning(object message) { Engine.Print("warning " + message); }
-		public static void LogError(object message) { Engine.Print("error " + message); }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -59,12 +53,8 @@ namespace UnityEngine {
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 		/// <summary>For the host's `prefs` command: every key and value, sorted by key.</summary>
