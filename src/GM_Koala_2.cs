@@ -26,8 +26,7 @@ public class GM_Koala_2 : MonoBehaviour
 
 	void Update ()
 	{
-		if (checkFail) {
-			// Invoke is queued every frame while checkFail stays true, so Fail can run many times.
+		if (checkFail && !FailBoard.activeSelf && !IsInvoking ("Fail")) {
 			Invoke ("Fail", 1.5f);
 		}
 		Finish ();

@@ -34,7 +34,8 @@ namespace Tests {
 			Assert.True(Printed("anim Koala pop3") && Printed("sound fallKoala"));
 			Assert.False(KoalaController.instate.GetComponent<MeshRenderer>().enabled);
 			Assert.NotNull(GameObject.Find("Fail_Board"));
-			Assert.True(Printed("ad interstitial"));
+			Run("wait 4");
+			Assert.Equal(1, Count("ad interstitial"));
 			Assert.False(Printed("anim Koala Victory"));
 			NoException();
 		}

@@ -282,6 +282,9 @@ namespace UnityEngine {
 		internal static void CancelInvokes(MonoBehaviour target, string method) {
 			invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 		}
+		internal static bool IsInvoking(MonoBehaviour target, string method) {
+			return invokes.Exists(i => i.target == (object)target && i.method == method);
+		}
 
 		static void RunInvokes() {
 			for (int guard = 0; guard < 10000; guard++) {
