@@ -19,7 +19,8 @@ public class SaveStar : MonoBehaviour
     {
         CountAllStar();
         OpenAnimals();       
-        AutoSlide();
+        // After StarManager's longest pop of new stars (2 s, then 0.4 s a star), which the slide would stop.
+        Invoke("AutoSlide", 3f);
 	}
 
     void AutoSlide()

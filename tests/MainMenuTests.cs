@@ -90,10 +90,17 @@ namespace Tests {
 
 		[Fact]
 		public void FiveStarsSlideToTheBearAndOpenItsLock() {
-			Menu(("CountStar0", 3), ("CountStar1", 2));
+			Host.Setup();
+			PlayerPrefs.SetInt("CountStar0", 3);
+			PlayerPrefs.SetInt("CountStar1", 1);
+			SaveStar.countStar[1] = 2; // the second star just won in game 2 pops before the slide
+			Engine.LoadSceneNow("MainMenu");
+			Run("wait 1");
 			Assert.False(Get("IconGame4").activeSelf);
-			Run("wait 4");
+			Run("wait 7");
 			Assert.Equal(-15, SliderX, 2);
+			Transform icon = Get("IconGame2").transform;
+			Assert.Equal(2, Enumerable.Range(0, icon.childCount).Count(i => icon.GetChild(i).name == "Star(Clone)"));
 			Assert.Equal(1, PlayerPrefs.GetInt("UnLock1"));
 			Assert.True(Get("IconGame4").activeSelf);
 			Assert.Equal(Vector3.one, Get("IconGame4").transform.localScale);
