@@ -56,6 +56,7 @@ namespace Example {
 				case "key": Key(p[1], Number(p[2])); break;
 				case "tilt": Input.SetAcceleration(new Vector3(Number(p[1]), 0, 0)); break;
 				case "type": TouchScreenKeyboard.Answer(rest); Engine.Step(); break;
+				case "install": AndroidJavaObject.InstallApp(rest); break;
 				case "show": Show(rest); break;
 				case "prefs": foreach (var e in PlayerPrefs.Entries) Engine.Print($"pref {e.Key}={Convert.ToString(e.Value, CultureInfo.InvariantCulture)}"); break;
 				default: Engine.Print("error unknown command " + p[0]); break;
@@ -67,9 +68,10 @@ namespace Example {
 
 		public static void Wait(float seconds) { Engine.Run(seconds); }
 
-		/// <summary>The active object of that name, or null with an error line.</summary>
+		/// <summary>The active object at that path or, where none is, with exactly that name (a URL holds '/'); else
+		/// null with an error line.</summary>
 		public static GameObject Find(string name) {
-			GameObject go = GameObject.Find(name);
+			GameObject go = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 			if (go == null) Engine.Print("error no active object " + name);
 			return go;
 		}
@@ -118,12 +120,15 @@ namespace Example {
 			Release();
 		}
 
-		/// <summary>Touches the screen's centre, moves dx pixels sideways and dy up, lifts.</summary>
+		/// <summary>Touches the screen's centre, moves dx pixels sideways and dy up and lifts on the move's last frame,
+		/// so the swipe flings.</summary>
 		public static void Swipe(float dx, float dy) {
 			pointer = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 			Input.SetPointer(pointer, true);
 			Engine.Step();
-			Move(pointer + new Vector3(dx, dy, 0), 20);
+			Vector3 to = pointer + new Vector3(dx, dy, 0);
+			Move(Vector3.Lerp(pointer, to, 19 / 20f), 19);
+			pointer = to;
 			Release();
 		}
 
@@ -143,13 +148,15 @@ namespace Example {
 			Input.SetKey(code, false);
 		}
 
-		/// <summary>Prints `NAME active=... pos=(x, y, z) children=N` and the object's text, sprite and animation.</summary>
+		/// <summary>Prints `NAME active=... pos=(x, y, z) children=N`, its scale where not 1 and its text, sprite and animation.</summary>
 		public static void Show(string name) {
 			GameObject go = GameObject.Find(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name);
 			if (go == null) { Engine.Print("error no object " + name); return; }
 			Vector3 pos = go.transform.position;
 			string line = string.Format(CultureInfo.InvariantCulture, "{0} active={1} pos=({2:0.##}, {3:0.##}, {4:0.##}) children={5}",
 				name, go.activeInHierarchy, pos.x, pos.y, pos.z, go.transform.childCount);
+			Vector3 scale = go.transform.localScale;
+			if (scale != Vector3.one) line += string.Format(CultureInfo.InvariantCulture, " scale=({0:0.###}, {1:0.###}, {2:0.###})", scale.x, scale.y, scale.z);
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null) line += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();

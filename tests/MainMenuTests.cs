@@ -28,10 +28,10 @@ namespace Tests {
 		}
 
 		[Theory]
-		[InlineData(-270, 0)]
-		[InlineData(-310, -15)]
+		[InlineData(-190, 0)]
+		[InlineData(-250, -15)]
 		[InlineData(300, 0)]
-		public void SwipeOfFourUnitsOrLessSnapsBack(float pixels, float page) {
+		public void SlowSwipeOfFourUnitsOrLessSnapsBackAndAFlingTurnsAPage(float pixels, float page) {
 			Menu();
 			Run("swipe " + pixels, "wait 1");
 			Assert.Equal(page, SliderX, 2);

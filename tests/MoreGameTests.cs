@@ -58,8 +58,8 @@ namespace Tests {
 		int Served(string part) { lock (served) return served.Count(l => l.Contains(part)); }
 
 		/// <summary>Taps the first app's button, answers the sum and submits.</summary>
-		void Confirm() {
-			Run("click Lable(Clone)");
+		void Confirm(string app = "Lable(Clone)") {
+			Run("click " + app);
 			string sum = GameObject.Find("SumQuestion").GetComponent<TextMesh>().text.Split('=')[0];
 			Run("click SumQuestion", "type " + sum.Split('+').Sum(int.Parse), "click ButtonSubmit");
 		}
@@ -111,12 +111,14 @@ namespace Tests {
 
 		[Fact]
 		public void AnInstalledAppOpensItselfAndExitOpensNothing() {
-			MoreGame(1);
-			AndroidJavaObject.InstallApp("com.test.app0");
-			Run("click Lable(Clone)", "click ButtonExitBoardConfirm", "wait 0.5");
+			MoreGame(2);
+			// The first tap after scrolling only ends the scroll.
+			Run("install com.test.app1", "swipe 0 -1500", "click https://store.test/app1", "click https://store.test/app1");
+			Assert.True(GameObject.Find("BoardConfirm").activeSelf);
+			Run("click ButtonExitBoardConfirm", "wait 0.5");
 			Assert.Null(GameObject.Find("BoardConfirm"));
-			Confirm();
-			Assert.Equal(1, Count("app com.test.app0"));
+			Confirm("https://store.test/app1");
+			Assert.Equal(1, Count("app com.test.app1"));
 			Assert.DoesNotContain(Lines, l => l.StartsWith("url"));
 		}
 

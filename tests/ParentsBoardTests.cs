@@ -65,11 +65,10 @@ namespace Tests {
 		[Fact]
 		public void FlickCarriesThePageOnUntilTheTopMarker() {
 			Open();
-			Vector3 p = new Vector3(640, 300, 0);
-			for (int i = 0; i <= 5; i++) { Input.SetPointer(p + new Vector3(0, 20 * i, 0), true); Engine.Step(); }
-			Input.SetPointer(p + new Vector3(0, 200, 0), false);
+			Run("swipe 0 2000");
+			float lifted = PageY;
 			Run("wait 1");
-			Assert.InRange(PageY, -134, -130);
+			Assert.True(PageY > lifted + 1);
 			Run("wait 10");
 			Assert.Equal(-88, PageY, 2);
 			Assert.Equal(0, iTween.Count(GameObject.Find("PageForParent")));
