@@ -63,7 +63,7 @@ public class MoreGame_Control : MonoBehaviour {
             {
                 if (cameraMove.transform.position.y > bottom.transform.position.y + 5)
                 {
-                    iTween.MoveAdd(cameraMove, new Vector3(0, -Input.GetAxisRaw("Mouse Y") * 3, 0), Mathf.Abs(Input.GetAxisRaw("Mouse Y")));
+                    iTween.MoveAdd(cameraMove, new Vector3(0, Input.GetAxisRaw("Mouse Y") * 3, 0), Mathf.Abs(Input.GetAxisRaw("Mouse Y")));
                 }
             }
         }

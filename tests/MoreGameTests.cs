@@ -126,6 +126,10 @@ namespace Tests {
 		public void DraggingScrollsBetweenTheTopAndTheBottomAndHomeLeaves() {
 			MoreGame(2);
 			Transform camera = GameObject.Find("CameraMove").transform;
+			Run("swipe 0 -300");
+			float lift = camera.position.y;
+			Run("wait 1");
+			Assert.InRange(camera.position.y, -12f, lift - 1);
 			Run("swipe 0 -1500");
 			Assert.Equal(-12f, camera.position.y);
 			Run("swipe 0 1500");
