@@ -30,9 +30,10 @@ public class AppearLeaf : MonoBehaviour
     public static float timeStart = 0;
     void OnEnable()
     {
-        // A first-time player who left the tutorial before its first marker appeared is marked as
-        // done, with one point taken back.
-        if (PlayerPrefs.GetInt("indexTutorial") == 0 && indexTutorialObjectToturial[0].gameObject == null)
+        // A first-time player whose first marker was placed and has since been destroyed has played
+        // the tutorial round: it is marked as done, with that round's point taken back. The slot
+        // is empty before the first marker is placed.
+        if (PlayerPrefs.GetInt("indexTutorial") == 0 && !ReferenceEquals(indexTutorialObjectToturial[0], null) && indexTutorialObjectToturial[0] == null)
         {
             PlayerPrefs.SetInt("indexTutorial", 1);
             GetScoreGame.instance.UpdateScore(-1);

@@ -95,7 +95,8 @@ public class BlenderControll : MonoBehaviour {
 					this.gameObject.transform.GetChild (2).gameObject.SetActive (false);
 				}
 				// Releasing before the bar is full fails the round; checkPressUp stays true until
-				// ChangeScreenUp clears it, so one release can only fail once.
+				// Success or ChangeScreenUp clears it, so one release can only fail once and a
+				// round already judged a success is not failed.
 				if(Input.GetMouseButtonUp(0) && checkPressUp == true && check == false && ImageUITime.fillAmount < 1)
 				{
 					Fail ();
@@ -246,6 +247,7 @@ public class BlenderControll : MonoBehaviour {
 
 	void Success()
 	{
+		checkPressUp = false;
 		AudioManager.audio.setActiveSoundAgain ("eatPoint");
 		UIFull.SetActive (false);
 		GameObject U = Instantiate (particleEffect, ImageUITime.transform.position, Quaternion.identity)as GameObject;

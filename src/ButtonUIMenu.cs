@@ -63,7 +63,7 @@ public class ButtonUIMenu : MonoBehaviour {
 
 	/// <summary>
 	/// Every word gets a leading space and every line ends with "\n". Example: "aa bb cc" with
-	/// maxChar 7 gives " aa bb\n cc\n".
+	/// maxChar 7 gives " aa bb\n cc\n". A word too long for a line gets a line of its own.
 	/// </summary>
 	string AutoLineDown (string text, int maxChar)
 	{
@@ -78,6 +78,10 @@ public class ButtonUIMenu : MonoBehaviour {
 				i++;
 				if (i == temp.Length)
 					break;
+			}
+			if (currentText.Length == 0) {
+				currentText += " " + temp[i];
+				i++;
 			}
 			currentText += "\n";
 			text += currentText;

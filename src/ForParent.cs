@@ -140,7 +140,7 @@ public class ForParent : MonoBehaviour
     /// Greedy word wrap. A word joins the line only while line length + word length + 1 &lt;
     /// maxChar. Every output line starts with a space and ends with "\n". Example with maxChar 10
     /// and "ab cd efgh": " ab" is 3 characters, " ab cd" is 6, adding efgh would give 11, so the
-    /// result is " ab cd\n efgh\n".
+    /// result is " ab cd\n efgh\n". A word too long for a line gets a line of its own.
     /// </summary>
     string AutoLineDown(string text,int maxChar)
     {         
@@ -158,6 +158,11 @@ public class ForParent : MonoBehaviour
                 {
                     break;
                 }
+            }
+            if (temp.Length == 0)
+            {
+                temp += " " + tempLine[j];
+                j++;
             }
 
             temp += "\n";

@@ -19,8 +19,8 @@ public class Intro4_ZoomCamera : MonoBehaviour {
 	private Camera cam;
 
 	void Start () {
-		// Equals 1 on a 480×854 screen, where the size zooms from 3.92 to 5.9. At 600×854 it is
-		// 1.25, giving 3.136 to 4.72.
+		// Equals 1 on the 854×480 reference screen, where the size zooms from 3.92 to 5.9. At
+		// 1067×480 it is 1.25, giving 3.136 to 4.72.
 		aspectRatio = 480f * Screen.width / (854f * Screen.height);
 		currentSize = 3.92f / (aspectRatio);
 		targetSize = 5.9f / (aspectRatio);

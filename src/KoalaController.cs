@@ -92,8 +92,8 @@ public class KoalaController : MonoBehaviour {
 			
 	}
 	/// <summary>
-	/// Runs after ControlPhone and before ControlBalloon in Update, so with no arrow key held tempx
-	/// is reset to 0 and the tilt value never reaches the balloons.
+	/// Runs after ControlPhone and before ControlBalloon in Update. With no arrow key held, tempx
+	/// keeps the tilt value while tilt steers, so the balloons follow it; otherwise it is reset to 0.
 	/// </summary>
 	private void ControlBalloonLaptop(){
 		if(Input.GetKey(KeyCode.RightArrow)){
@@ -102,7 +102,7 @@ public class KoalaController : MonoBehaviour {
 		else if(Input.GetKey(KeyCode.LeftArrow)){
 			tempx = - 2;
 		}
-		else {
+		else if (!checkFly || checkControl) {
 			tempx = 0;
 		}
 	}

@@ -58,6 +58,11 @@ public class LanguageManager : MonoBehaviour {
 	/// OnDisable.
 	/// </summary>
 	public static ButtonDelegate ButtonEvent;
+	/// <summary>
+	/// The language this manager shows. The button steps on from it, so every enabled manager
+	/// takes the same next language.
+	/// </summary>
+	LanguageGame shownLanguage;
 
 	void OnEnable(){
 		// GetInt returns 0 for an unset key, so the first launch uses English.
@@ -70,13 +75,13 @@ public class LanguageManager : MonoBehaviour {
 	}
 	//khi ấn button ngôn ngữ
 	public void ChangeLanguage(){
-		if (languageGame == LanguageGame.French) {
+		if (shownLanguage == LanguageGame.French) {
 			PlayerPrefs.SetInt ("GameLanguage", 0);
 			ChangeLanguage (0);
-		} else if (languageGame == LanguageGame.English) {
+		} else if (shownLanguage == LanguageGame.English) {
 			PlayerPrefs.SetInt ("GameLanguage", 2);
 			ChangeLanguage (2);
-		} else if (languageGame == LanguageGame.VietNamese) {
+		} else if (shownLanguage == LanguageGame.VietNamese) {
 			PlayerPrefs.SetInt ("GameLanguage", 1);
 			ChangeLanguage (1);
 		}
@@ -84,6 +89,7 @@ public class LanguageManager : MonoBehaviour {
 	void ChangeLanguage(int indexLanguage){
 		// The index must be 0–2, or the sprite lookups below go out of range.
 		languageGame = (LanguageGame)indexLanguage;
+		shownLanguage = languageGame;
 
 		m_iconLanguage.sprite = m_iconLanguageSprite [indexLanguage];
 		m_gameName.sprite = m_gameNameSprite [indexLanguage];

@@ -49,7 +49,7 @@ public class LoadDataFromServer : MonoBehaviour {
             yield return data;
         }
         while (Application.internetReachability == NetworkReachability.NotReachable);
-        if (data.bytes == null)
+        if (data.error != null)
         {
 
             yield break;
@@ -156,9 +156,13 @@ public class LoadDataFromServer : MonoBehaviour {
         string version = Application.version;
         string target = "4";
         string url = "http://ralnofen.example/notifications/get_notifications.php?appid=" + bundleID + "&udid=defaultudid" + "&version=" + version + "&vconfig=1&target=" + target + "&product=1";
-        WWW data = new WWW(url);
+        WWW data = null;
         do
         {
+            // A failed request is sent again a second later, until the list comes.
+            if (data != null)
+                yield return new WaitForSeconds(1f);
+            data = new WWW(url);
             yield return data;
         }
         while (data.error != null);
@@ -175,7 +179,7 @@ public class LoadDataFromServer : MonoBehaviour {
             try
             {
                 string[] n = nameTexture.Split('/');
-                string fileName = n[0] + n[1];
+                string fileName = string.Concat(n);
                 if (!IsPlainFileName(fileName))
                 {
                     return;
@@ -206,6 +210,7 @@ public class LoadDataFromServer : MonoBehaviour {
             }
             if (!IsPlainFileName(name))
             {
+                Destroy(img);
                 return null;
             }
             string path = Application.streamingAssetsPath + "/" + name;
@@ -219,11 +224,13 @@ public class LoadDataFromServer : MonoBehaviour {
                 }
                 else
                 {
+                    Destroy(img);
                     return null;
                 }
             }
             else
             {
+                Destroy(img);
                 return null;
             }
         }

@@ -13,7 +13,10 @@ public class LoadImageFormStreamingAssets : MonoBehaviour
     {
         string path = Path.Combine(Application.streamingAssetsPath, nameTexture);  //lay link file anh trong bo nho , promise chung dung cho iso va android
         // Reads through WWW because files in streaming assets on Android sit inside the package,
-        // where File cannot reach them.
+        // where File cannot reach them. Elsewhere the path is a plain file path, which WWW reads
+        // only as a file:// URL.
+        if (!path.Contains("://"))
+            path = "file://" + path;
         StartCoroutine(LoadAndroid(path));
     }
 

@@ -11,9 +11,8 @@ public class LoadImagieStreamingAssets : MonoBehaviour {
 		LoadBackground ();
 	}
 	private void LoadBackground(){
-		// path starts as null, so this is just the serialized name; File.Exists resolves it
-		// relative to the working directory.
-		path += NameImagieStreamingAsset;
+		// The named file in the game's streaming assets.
+		path = Path.Combine(Application.streamingAssetsPath, NameImagieStreamingAsset);
 		if(File.Exists(path))
 		{
 			var fileData = File.ReadAllBytes(path);

@@ -68,10 +68,10 @@ public class LoadingScreen : MonoBehaviour
             // chỉnh giá trị loadingBar.transform.position.x ở zoom 100%
             fakeProgess = Mathf.RoundToInt((loadingBar.transform.position.x - xRoot) / (13.6f - xRoot) * 100);
             text.GetComponent<TextMesh>().text = m_stringLoading + fakeProgess + " %";
-            if (iTween.Count(loadingBar) == 0)
+            if (!LeanTween.isTweening(loadingBar))
             {
-                // A new tween starts every frame and its duration is the raw progress, so near the
-                // end each move takes about 0.9 s.
+                // A new tween starts once the last one has ended, and its duration is the raw
+                // progress, so near the end each move takes about 0.9 s.
                 LeanTween.moveX(loadingBar, 13.6f * loadProgress / 100, myAsyn.progress);
             }
             // Checked against 13.5 rather than 13.6, so activation does not hang on the last float

@@ -12,10 +12,11 @@ public class ScreenCapture : MonoBehaviour {
 	public GameObject blur;
 	public GameObject screenShort;
 	/// <summary>
-	/// The old texture is cleared and the menu hidden so the capture shows the scene under the
-	/// blur, without the menu.
+	/// The old capture is destroyed and cleared, and the menu hidden so the capture shows the scene
+	/// under the blur, without the menu.
 	/// </summary>
 	void OnEnable (){
+		Destroy (screenShort.GetComponent<Renderer> ().material.mainTexture);
 		screenShort.GetComponent<Renderer> ().material.mainTexture = null;
 		blur.SetActive (true);
 		menu.SetActive (false);

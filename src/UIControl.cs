@@ -115,7 +115,9 @@ public class UIControl : MonoBehaviour {
 	
 	void ReturnMainGameAfterPause() {
 		menu.SetActive(false);
-		menuMission.SetActive(false);
+		if (menuMission != null) {
+			menuMission.SetActive(false);
+		}
 	}
 
 	/// <summary>

@@ -114,7 +114,7 @@ public class UnLockControl : MonoBehaviour
     {
         if (gameObject.activeSelf)
         {
-            if (GetComponentInChildren<Transform>() != null)
+            if (GetComponentInChildren<Animator>() != null)
             {
                 GetComponentInChildren<Animator>().SetBool("UnLock", true);
                 StartCoroutine("PopIcon");
@@ -149,8 +149,8 @@ public class UnLockControl : MonoBehaviour
     {
         if (!IsUnLock())
         {
-            StopCoroutine(VibrateEffect());
-            StartCoroutine(VibrateEffect());
+            StopCoroutine("VibrateEffect");
+            StartCoroutine("VibrateEffect");
         }
     }
 

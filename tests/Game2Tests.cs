@@ -41,6 +41,16 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void TiltSteersTheKoalaAndItsBalloonsFollow() {
+			Start("Koala_game2");
+			Run("click Button_Play", "wait 12");
+			float x = KoalaController.instate.transform.position.x;
+			Run("tilt 0.3", "wait 0.3");
+			Assert.True(KoalaController.instate.transform.position.x > x);
+			Assert.All(AnimationBalloon.instante.balloonObjects, b => Assert.True(b.GetComponent<Rigidbody2D>().velocity.x > 0));
+		}
+
+		[Fact]
 		public void StarsFollowTheScoreAtTheEnd() {
 			Start("Koala_game2");
 			Run("wait 0.1");

@@ -59,12 +59,15 @@ namespace Tests {
 			Assert.False(Get("BlurCamera").activeSelf);
 			Run("wait 2");
 			Assert.Equal(bar, Bar);
+			Texture capture = Get("BlurTexture").GetComponent<Renderer>().material.mainTexture;
 			Run("click ButtonPlay", "wait 1");
 			Assert.True(StartGame.startGame);
 			Assert.False(Get("MenuPause").activeSelf);
 			Assert.True(Bar < bar);
 			Round();
 			Assert.Equal(1, Score);
+			Run("click ButtonPause", "wait 0.1");
+			Assert.True(capture == null && Get("BlurTexture").GetComponent<Renderer>().material.mainTexture != null);
 			NoException();
 		}
 

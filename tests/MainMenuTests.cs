@@ -154,6 +154,7 @@ namespace Tests {
 		[Fact]
 		public void LanguageButtonGoesEnglishVietnameseFrench() {
 			Menu();
+			Object.Instantiate(Get("LanguageManager"));
 			Run("click ButtonSetting");
 			foreach (string lang in new[] { "vi", "fr", "en" }) {
 				Run("click L_T_Button1");
@@ -161,6 +162,24 @@ namespace Tests {
 				foreach (var (obj, art) in new[] { ("IconLanguage", "icon_language"), ("GameName", "game_name"), ("ButtonSetting", "button_setting"),
 					("ButtonForParent", "button_for_parent"), ("ButtonMoreGame", "button_more_game"), ("Ribbon", "ribbon"), ("TextConfirm", "text_confirm"), ("ButtonSubmit", "button_submit") })
 					Assert.Equal(art + "_" + lang, Get(obj).GetComponent<SpriteRenderer>().sprite.name);
+			}
+		}
+
+		[Theory]
+		[InlineData(typeof(LoadImageFormStreamingAssets), typeof(LoadImagieStreamingAssets))]
+		[InlineData(typeof(LoadImagieStreamingAssets), typeof(LoadImageFormStreamingAssets))]
+		public void BackgroundComesFromItsPictureInStreamingAssets(System.Type loader, System.Type other) {
+			string picture = System.IO.Path.Combine(Application.streamingAssetsPath, "menu_background.png");
+			System.IO.File.WriteAllBytes(picture, MoreGameTests.Png(1280, 720));
+			try {
+				Host.Setup();
+				Engine.LoadSceneNow("MainMenu");
+				((Behaviour)Get("Background").GetComponent(other)).enabled = false;
+				Assert.NotNull(Get("Background").GetComponent(loader));
+				Run("wait 0.1");
+				Assert.Equal(1280, Get("Background").GetComponent<SpriteRenderer>().sprite.texture.width);
+			} finally {
+				System.IO.File.Delete(picture);
 			}
 		}
 

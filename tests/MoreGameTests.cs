@@ -76,8 +76,9 @@ namespace Tests {
 
 		[Fact]
 		public void ListIsParsedImagesCachedAndASecondStartTakesThemFromTheCache() {
-			Serve("one", "two");
 			Start();
+			Run("wait 1");
+			Serve("one", "two");
 			Run("wait 3");
 			Assert.Equal("https://store.test/studio", LoadDataFromServer.AppURL);
 			Assert.Equal(new[] { "com.test.one", "com.test.two" }, LoadDataFromServer.infomationApp.Select(a => a.AppId));

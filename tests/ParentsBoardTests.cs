@@ -47,6 +47,16 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void ALinkLongerThanALineGetsALineOfItsOwn() {
+			Start("MainMenu");
+			string link = "https://koala.example/" + new string('k', 70);
+			Kit.Set(Engine.Objects.First(o => o.name == "PageForParent").GetComponent<ForParent>(), "m_textAssetAnother",
+				new[] { new TextAsset("About\nRate us\nWrite to us at " + link + " any time") });
+			Assert.True(System.Threading.Tasks.Task.Run(() => Run("wait 1", "click ButtonForParent", "wait 0.5")).Wait(10000));
+			Assert.Equal(" Write to us at\n " + link + "\n any time\n", Text("TextContact"));
+		}
+
+		[Fact]
 		public void DragAndButtonsScrollThePageBetweenItsMarkers() {
 			Open();
 			Run("drag TitleForParent ButtonFullFact");

@@ -38,7 +38,6 @@ namespace Example {
 				a.skeleton_Leaf = leafSkeletons;
 				a.timeRepeat = 0.8f;
 				a.indexTutorial = markers;
-				a.indexTutorialObjectToturial = (GameObject[])markers.Clone();
 			});
 			Set(appear, "leafTransformsDefault", rests);
 

@@ -21,6 +21,12 @@ public static class LeanTween
 		Add(new LeanTweenRunner.Tween { target = gameObject.transform, from = new Vector3(gameObject.transform.position.x, 0, 0), to = new Vector3(to, 0, 0), time = time });
 	}
 
+	/// <summary>Whether a tween is running on the object.</summary>
+	public static bool isTweening(GameObject gameObject)
+	{
+		return runner != null && runner.tweens.Exists(t => t.target == gameObject.transform);
+	}
+
 	static void Add(LeanTweenRunner.Tween tween)
 	{
 		if (tween.time <= 0)

@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW download: http(s) through one HttpClient (the machine's proxy setting applies,
-// 10 s timeout), a plain path or a file:// URL from disk. A coroutine that yields it waits until it is done.
+// 10 s timeout) or a file:// URL from disk; a plain path is no URL and ends in an error. A coroutine that
+// yields it waits until it is done.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -118,8 +119,9 @@ namespace UnityEngine
             string path = url;
             try
             {
-                if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-                    path = new Uri(url).LocalPath;
+                if (!url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+                    return new Result { error = "Malformed URL: " + url };
+                path = new Uri(url).LocalPath;
                 return new Result { bytes = File.ReadAllBytes(path) };
             }
             catch (Exception e)
