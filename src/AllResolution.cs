@@ -37,8 +37,8 @@ public class AllResolution : MonoBehaviour
             // beyond the top edge of the view.
             Vector3 v1 = camOrthographic[i].transform.position + new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, 1);
             Vector3 v2 = camOrthographic[i].transform.position - new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, -1);
-            GameObject barUp = Instantiate(blackBar, v1, Quaternion.identity) as GameObject;
-            GameObject barDown = Instantiate(blackBar, v2, Quaternion.identity) as GameObject;
+            GameObject barUp = Instantiate(blackBar, v1, Quaternion.identity);
+            GameObject barDown = Instantiate(blackBar, v2, Quaternion.identity);
             barUp.transform.parent = camOrthographic[i].transform;
             barDown.transform.parent = camOrthographic[i].transform;
             // Draws above the scene sprites.

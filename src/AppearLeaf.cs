@@ -125,14 +125,14 @@ public class AppearLeaf : MonoBehaviour
                 if (indexTutorial[0].gameObject != null)
                 {
 
-                    indexTutorialObjectToturial[0] = Instantiate(indexTutorial[0], leafTransformsDefault[index].position, Quaternion.identity) as GameObject;
+                    indexTutorialObjectToturial[0] = Instantiate(indexTutorial[0], leafTransformsDefault[index].position, Quaternion.identity);
                 }
             }
             else if (rememberIndexLeaf.Count == 2)
             {
                 if (indexTutorial[1].gameObject != null)
                 {
-                    indexTutorialObjectToturial[1] = Instantiate(indexTutorial[1], leafTransformsDefault[index].position, Quaternion.identity) as GameObject;
+                    indexTutorialObjectToturial[1] = Instantiate(indexTutorial[1], leafTransformsDefault[index].position, Quaternion.identity);
                     skeleton_Leaf[index].transform.parent.gameObject.GetComponent<BoxCollider>().enabled = false;
                 }
             }
@@ -140,7 +140,7 @@ public class AppearLeaf : MonoBehaviour
             {
                 if (indexTutorial[2].gameObject != null)
                 {
-                    indexTutorialObjectToturial[2] = Instantiate(indexTutorial[2], leafTransformsDefault[index].position, Quaternion.identity) as GameObject;
+                    indexTutorialObjectToturial[2] = Instantiate(indexTutorial[2], leafTransformsDefault[index].position, Quaternion.identity);
                     skeleton_Leaf[index].transform.parent.gameObject.GetComponent<BoxCollider>().enabled = false;
                 }
             }

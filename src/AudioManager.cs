@@ -98,7 +98,7 @@ public class AudioManager : MonoBehaviour {
 					audioSound [i].SetActive (true);
 					// The template itself is stopped so that only the clone is heard.
 					audioSound [i].GetComponent<AudioSource>().Stop();
-					GameObject audio = (GameObject)GameObject.Instantiate(audioSound[i]);
+					GameObject audio = GameObject.Instantiate(audioSound[i]);
 					
 					audio.transform.SetParent(transform);
 					Destroy(audio, audio.GetComponent<AudioSource>().clip.length);
@@ -113,7 +113,7 @@ public class AudioManager : MonoBehaviour {
 				if (soundName == audioSound [i].name) {
 					audioSound [i].SetActive (true);
 					audioSound [i].GetComponent<AudioSource>().Stop();
-					GameObject audio = (GameObject)GameObject.Instantiate(audioSound[i]);
+					GameObject audio = GameObject.Instantiate(audioSound[i]);
 					
 					audio.transform.SetParent(transform);
 					Destroy(audio, timeDestroy);

@@ -232,7 +232,7 @@ public class BlenderControll : MonoBehaviour {
 		}
 
 		// hitB holds the last object the ray hit, so the popup appears at the button.
-		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity)as GameObject;
+		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity);
 		B.GetComponent<ScorePopEffect>().SetPopScore(-1);
 		Destroy (B, 1);
 		LeafControl.instate.BackToInitial ();
@@ -250,11 +250,11 @@ public class BlenderControll : MonoBehaviour {
 		checkPressUp = false;
 		AudioManager.audio.setActiveSoundAgain ("eatPoint");
 		UIFull.SetActive (false);
-		GameObject U = Instantiate (particleEffect, ImageUITime.transform.position, Quaternion.identity)as GameObject;
+		GameObject U = Instantiate (particleEffect, ImageUITime.transform.position, Quaternion.identity);
 		Destroy (U, 0.5f);
 		GetScoreGame.instance.UpdateScore (1);
 		GM_Koala_3.instate.score++;
-		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity)as GameObject;
+		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity);
 		Destroy (B, 1);
 
 		// Every cup uses the first cup's durations, so all cups pour and move in step; the pour

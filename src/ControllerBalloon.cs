@@ -103,7 +103,7 @@ public class ControllerBalloon : MonoBehaviour
 			// must stay in step.
 			KoalaController.instate.score ++;
 			//CoinParticleの生成
-			GameObject effect = Instantiate (KoalaController.instate.particleStar, coll.transform.position, Quaternion.identity) as GameObject;
+			GameObject effect = Instantiate (KoalaController.instate.particleStar, coll.transform.position, Quaternion.identity);
 			//CoinParticleの削除
 			Destroy (effect.gameObject, 0.5f);
 		}

@@ -374,7 +374,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
         AudioManager.audio.setActiveSoundAgain("minusPoint");
         ApperIndexFail();
         Invoke("HideIndexFail", 1f);
-        GameObject minusPopout = Instantiate(MinusPlus, transform.position, Quaternion.identity) as GameObject;
+        GameObject minusPopout = Instantiate(MinusPlus, transform.position, Quaternion.identity);
         minusPopout.GetComponent<ScorePopEffect>().SetPopScore(-1);
         minusPopout.GetComponent<Animator>().speed = 0.68f;
         Destroy(minusPopout, 2f);
@@ -483,7 +483,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     {
         if (count % 3 == 0 && count > 1)
         {
-            GameObject right = Instantiate(MinusPlus, transform.position, Quaternion.identity) as GameObject;
+            GameObject right = Instantiate(MinusPlus, transform.position, Quaternion.identity);
             right.GetComponent<Animator>().speed = 0.5f;
             Destroy(right, 2f);
             GetScoreGame.instance.UpdateScore(1);
@@ -592,7 +592,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
             if (AppearLeaf.instante.indexTutorial[i] != null)
             {
                 // Shows the right order by placing marker i over the leaf that appeared i-th.
-                indexGameOjectFail[i] = Instantiate(AppearLeaf.instante.indexTutorial[i], leafTransformsDefault[AppearLeaf.instante.rememberIndexLeaf[i]].position, Quaternion.identity) as GameObject;
+                indexGameOjectFail[i] = Instantiate(AppearLeaf.instante.indexTutorial[i], leafTransformsDefault[AppearLeaf.instante.rememberIndexLeaf[i]].position, Quaternion.identity);
             }
         }
     }

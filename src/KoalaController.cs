@@ -313,7 +313,7 @@ public class KoalaController : MonoBehaviour {
 			Destroy(coll.gameObject.transform.parent.gameObject);
 			GetScoreGame.instance.UpdateScore(1);
 			score ++;
-			GameObject star = Instantiate(particleStar,coll.transform.position, Quaternion.identity)as GameObject;
+			GameObject star = Instantiate(particleStar,coll.transform.position, Quaternion.identity);
 			Destroy(star.gameObject,0.5f);
 		}
 	}

@@ -54,7 +54,7 @@ public class SetUpAds : MonoBehaviour {
                 continue;
             }
 
-            GameObject game = Instantiate(lable, new Vector3(0, count * -12, 1), Quaternion.identity) as GameObject;
+            GameObject game = Instantiate(lable, new Vector3(0, count * -12, 1), Quaternion.identity);
             count++;
             LableConstruction infomation = game.GetComponent<LableConstruction>();
             StartCoroutine(LoadAdRectangle(infomation, LoadDataFromServer.infomationApp[i].AdRectangle));

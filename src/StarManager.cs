@@ -22,7 +22,7 @@ public class StarManager : MonoBehaviour
         // Always three shadows, at x = -2, 0 and 2, under the star slots.
         for (int i = -2; i <= 2; i += 2) 
         {
-            GameObject starTemp = Instantiate(shadow) as GameObject;
+            GameObject starTemp = Instantiate(shadow);
             starTemp.transform.SetParent(transform);
             starTemp.transform.localScale = Vector3.one;
             starTemp.transform.localPosition = new Vector3(i, 0.15f, -0.2f);
@@ -42,7 +42,7 @@ public class StarManager : MonoBehaviour
 
         for (int i = 1; i <= startShow; i++) 
         {
-            GameObject starTemp = Instantiate(star) as GameObject;
+            GameObject starTemp = Instantiate(star);
             starTemp.transform.SetParent(transform);
             starTemp.transform.localScale = new Vector3(2.3f, 2.3f, 1);
             starTemp.GetComponent<Animator>().Play("StarDefault");
