@@ -92,8 +92,7 @@ public class ButtonUIMenu : MonoBehaviour {
 	string ReadFileText (string nameFile)
 	{
 		TextAsset textAsset = (TextAsset)Resources.Load(nameFile);
-		string text = textAsset.text; 
-		return text;
+		return textAsset.text;
 	}
 
 	void DisActiveMenuSetting ()

@@ -6,14 +6,13 @@ public class CallAnotherApp : MonoBehaviour
     public static void OpenApp(string nameID, string url)
     {
         bool safe = false;
-        string packageName = nameID;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject launchIntent = null;
         try
         {
-            launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", packageName);
+            launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", nameID);
         }
         catch (System.Exception)
         {

@@ -357,8 +357,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                 if (Input.GetMouseButton(0))
                 {
                     PlayerPrefs.SetInt("indexTutorial", 1);
-                    Scene scene = SceneManager.GetActiveScene();
-                    SceneManager.LoadScene(scene.name);
+                    SceneManager.LoadScene(SceneManager.GetActiveScene().name);
                 }
             }
 
@@ -444,8 +443,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
         // stops it first.
         while (leaf.transform.position != position)
         {
-            Vector3 mediate = Vector3.MoveTowards(leaf.transform.position, position, speed * Time.smoothDeltaTime);
-            leaf.transform.position = mediate;
+            leaf.transform.position = Vector3.MoveTowards(leaf.transform.position, position, speed * Time.smoothDeltaTime);
             yield return null;
         }
     }

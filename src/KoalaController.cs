@@ -184,8 +184,7 @@ public class KoalaController : MonoBehaviour {
 		if(transform.position.y > destination.position.y - 15){
 			checkControl = true;
 			speedSkew = 0;
-		Vector3 vo = Vector3.Lerp(transform.position,destination.position,Time.deltaTime*speedMoveDestination);
-			transform.position = vo;
+			transform.position = Vector3.Lerp(transform.position,destination.position,Time.deltaTime*speedMoveDestination);
 		}
 	}
 	void OnTriggerEnter2D(Collider2D coll){

@@ -178,14 +178,12 @@ public class LoadDataFromServer : MonoBehaviour {
         {
             try
             {
-                string[] n = nameTexture.Split('/');
-                string fileName = string.Concat(n);
+                string fileName = string.Concat(nameTexture.Split('/'));
                 if (!IsPlainFileName(fileName))
                 {
                     return;
                 }
-                string name = Application.streamingAssetsPath + "/" + fileName;
-                File.WriteAllBytes(name, bytes);
+                File.WriteAllBytes(Application.streamingAssetsPath + "/" + fileName, bytes);
             }
             catch { }
         }
@@ -216,8 +214,7 @@ public class LoadDataFromServer : MonoBehaviour {
             string path = Application.streamingAssetsPath + "/" + name;
             if (File.Exists(path))
             {
-                byte[] infomation = File.ReadAllBytes(path);
-                if (img.LoadImage(infomation) == true)
+                if (img.LoadImage(File.ReadAllBytes(path)) == true)
                 {
                     countState++;
                     return img;

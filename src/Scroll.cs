@@ -86,8 +86,7 @@ public class Scroll : MonoBehaviour
             }
             for (int i = 0; i < menuCharacter.Length; i++)
             {
-                int y = Mathf.RoundToInt(transform.position.x / -15);
-                if (i != y)
+                if (i != Mathf.RoundToInt(transform.position.x / -15))
                 {
                     menuCharacter[i].SetActive(false);
                 }

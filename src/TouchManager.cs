@@ -29,12 +29,10 @@ public class TouchManager : MonoBehaviour {
 					SendMessage ("OnMouseDown", touchOld, SendMessageOptions.RequireReceiver);
 					break;
 				} else if (Input.GetMouseButtonUp(0)) {
-					GameObject obj = hit.collider.gameObject;
-					SendMessage ("OnMouseUpOver", obj, SendMessageOptions.DontRequireReceiver);
+					SendMessage ("OnMouseUpOver", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
 				}
 			
-				GameObject ob = hit.collider.gameObject;
-				SendMessage ("OnMouseOver", ob, SendMessageOptions.DontRequireReceiver);
+				SendMessage ("OnMouseOver", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
 			} else {
 				if(touchOld != null) {
 					SendMessage ("OnMouseExit", touchOld, SendMessageOptions.DontRequireReceiver);

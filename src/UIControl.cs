@@ -71,7 +71,7 @@ public class UIControl : MonoBehaviour {
 	}
 
 	void LoadAsync() {
-		var asyncLoadLevel = Application.LoadLevelAsync (nameSceneMainGame);
+		Application.LoadLevelAsync (nameSceneMainGame);
 	}
 
 	void LoadSceneMainGame() {
