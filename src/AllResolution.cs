@@ -35,10 +35,10 @@ public class AllResolution : MonoBehaviour
         {
             // The bar is pushed half its world height (texture height / 100 ppu / 2), plus 0.2,
             // beyond the top edge of the view.
-            Vector3 v1 = camOrthographic[i].transform.position + new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, 1);
-            Vector3 v2 = camOrthographic[i].transform.position - new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, -1);
-            GameObject barUp = Instantiate(blackBar, v1, Quaternion.identity);
-            GameObject barDown = Instantiate(blackBar, v2, Quaternion.identity);
+            Vector3 barUpPosition = camOrthographic[i].transform.position + new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, 1);
+            Vector3 barDownPosition = camOrthographic[i].transform.position - new Vector3(0, camOrthographic[i].orthographicSize + blackBar.transform.localScale.y * blackBar.GetComponent<SpriteRenderer>().sprite.texture.height / 200 + 0.2f, -1);
+            GameObject barUp = Instantiate(blackBar, barUpPosition, Quaternion.identity);
+            GameObject barDown = Instantiate(blackBar, barDownPosition, Quaternion.identity);
             barUp.transform.parent = camOrthographic[i].transform;
             barDown.transform.parent = camOrthographic[i].transform;
             // Draws above the scene sprites.

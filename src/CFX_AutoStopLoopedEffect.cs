@@ -10,19 +10,19 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 	/// <summary>
 	/// Remaining time, reset on each enable so a pooled effect stops again every time it is reused.
 	/// </summary>
-	private float d;
+	private float remainingTime;
 
 	void OnEnable()
 	{
-		d = effectDuration;
+		remainingTime = effectDuration;
 	}
 
 	void Update()
 	{
-		if (d > 0)
+		if (remainingTime > 0)
 		{
-			d -= Time.deltaTime;
-			if (d <= 0)
+			remainingTime -= Time.deltaTime;
+			if (remainingTime <= 0)
 			{
 				// Stop(true) also stops child particle systems; particles already emitted finish
 				// on their own.

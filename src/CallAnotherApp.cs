@@ -5,7 +5,7 @@ public class CallAnotherApp : MonoBehaviour
 
     public static void OpenApp(string nameID, string url)
     {
-        bool safe = false;
+        bool lookupFailed = false;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
@@ -16,10 +16,10 @@ public class CallAnotherApp : MonoBehaviour
         }
         catch (System.Exception)
         {
-            safe = true;
+            lookupFailed = true;
         }
 
-        if (safe == false && launchIntent != null)
+        if (lookupFailed == false && launchIntent != null)
         {
             currentActivity.Call("startActivity", launchIntent);
         }

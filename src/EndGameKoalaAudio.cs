@@ -11,10 +11,10 @@ public class EndGameKoalaAudio : MonoBehaviour {
 	[SerializeField]
 	private string disAudioName;
 	void Start () {
-		StartCoroutine(TurnoffOffAudio(disAudioName));
+		StartCoroutine(TurnOffAudio(disAudioName));
 	}
 	//CanceL AUdio
-	IEnumerator TurnoffOffAudio(string disAudioName){
+	IEnumerator TurnOffAudio(string disAudioName){
 		yield return new  WaitForSeconds(timeDelay);
 		AudioManager.audio.disActiveSound (disAudioName);
 	}

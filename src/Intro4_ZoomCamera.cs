@@ -3,8 +3,8 @@ using UnityEngine;
 public class Intro4_ZoomCamera : MonoBehaviour {
 
 
-	bool one = false;
-	bool two = false;
+	bool zoomDone = false;
+	bool sceneChangeStarted = false;
 
 	float size;
 
@@ -30,28 +30,28 @@ public class Intro4_ZoomCamera : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Zooms out at 2 units per second. It clamps at targetSize and sets one, which starts the
-		// pan.
+		// Zooms out at 2 units per second. It clamps at targetSize and sets zoomDone, which starts
+		// the pan.
 		cam.orthographicSize = currentSize;
-		if(currentSize < targetSize && !one)
+		if(currentSize < targetSize && !zoomDone)
 			currentSize += Time.deltaTime * 2f;
-		else if(currentSize >= targetSize && !one){
+		else if(currentSize >= targetSize && !zoomDone){
 			currentSize = targetSize;
-			one = true;
+			zoomDone = true;
 		}
 
-		if(one){
-			// Reaching x = 14.24 fires the fade, then loads the loading scene 1 s later. two keeps
-			// this from firing again.
-			if (cam.transform.position.x >= targetPosition2 && !two) {
+		if(zoomDone){
+			// Reaching x = 14.24 fires the fade, then loads the loading scene 1 s later.
+			// sceneChangeStarted keeps this from firing again.
+			if (cam.transform.position.x >= targetPosition2 && !sceneChangeStarted) {
 				ChangeSceneEffect();
 				Invoke("ChangeSceneLoading",1f);
-				two = true;
+				sceneChangeStarted = true;
 			}
 		}
 
 		// A new MoveTo starts only when no tween is running on the camera.
-		if (one && iTween.Count(cam.gameObject) == 0) {
+		if (zoomDone && iTween.Count(cam.gameObject) == 0) {
 			iTween.MoveTo (cam.gameObject, new Vector3(targetPosition2, cam.transform.position.y, cam.transform.position.z), 3.5f);
 
 

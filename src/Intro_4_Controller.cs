@@ -29,9 +29,9 @@ public class Intro_4_Controller : MonoBehaviour
 
             Rect rect = new Rect(0, 0, tex.width, tex.height);
             Vector2 center = new Vector2(0.5f, 0.5f);
-            Sprite scene = Sprite.Create(tex, rect, center);
+            Sprite sprite = Sprite.Create(tex, rect, center);
 
-            background.GetComponent<SpriteRenderer>().sprite = scene;
+            background.GetComponent<SpriteRenderer>().sprite = sprite;
         }
     }
 }

@@ -41,9 +41,9 @@ public class LoadingScreen : MonoBehaviour
     }
     void LoadImage(string path)
     {
-        string iconNew = Path.Combine(Application.streamingAssetsPath, path);
+        string imagePath = Path.Combine(Application.streamingAssetsPath, path);
         Texture2D tex = new Texture2D(2, 2);
-        var rawData = System.IO.File.ReadAllBytes(iconNew);
+        var rawData = System.IO.File.ReadAllBytes(imagePath);
         tex.LoadImage(rawData);
 
         background.GetComponent<SpriteRenderer>().sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
@@ -54,9 +54,9 @@ public class LoadingScreen : MonoBehaviour
         text.GetComponent<TextMesh>().text = m_stringLoading + loadProgress + " %";
         // Activation is held back below, so the scene stays loaded but hidden until the bar
         // reaches the end.
-        AsyncOperation myAsyn = SceneManager.LoadSceneAsync(level);
-        //Asyncrous load
-        myAsyn.allowSceneActivation = false;
+        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(level);
+        //Asynchronous load
+        asyncLoad.allowSceneActivation = false;
 
         float xRoot = loadingBar.transform.position.x;
         int fakeProgess = 0;
@@ -64,7 +64,7 @@ public class LoadingScreen : MonoBehaviour
         {
             // Unity's progress stops at 0.9 while activation is held, so adding 10 lets the target
             // reach 100 (0.9 * 100 + 10).
-            loadProgress = Mathf.RoundToInt(myAsyn.progress * 100) + 10;
+            loadProgress = Mathf.RoundToInt(asyncLoad.progress * 100) + 10;
             // chỉnh giá trị loadingBar.transform.position.x ở zoom 100%
             fakeProgess = Mathf.RoundToInt((loadingBar.transform.position.x - xRoot) / (13.6f - xRoot) * 100);
             text.GetComponent<TextMesh>().text = m_stringLoading + fakeProgess + " %";
@@ -72,13 +72,13 @@ public class LoadingScreen : MonoBehaviour
             {
                 // A new tween starts once the last one has ended, and its duration is the raw
                 // progress, so near the end each move takes about 0.9 s.
-                LeanTween.moveX(loadingBar, 13.6f * loadProgress / 100, myAsyn.progress);
+                LeanTween.moveX(loadingBar, 13.6f * loadProgress / 100, asyncLoad.progress);
             }
             // Checked against 13.5 rather than 13.6, so activation does not hang on the last float
             // step of the tween.
             if (loadingBar.transform.position.x >= 13.5f)
             {
-                myAsyn.allowSceneActivation = true;
+                asyncLoad.allowSceneActivation = true;
             }
             yield return null;
         }

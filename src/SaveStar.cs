@@ -25,17 +25,17 @@ public class SaveStar : MonoBehaviour
 
     void AutoSlide()
     {
-        int countStarTemp = 0;
+        int starTotal = 0;
         
         for (int i = 0; i < countStar.Length; i++)
         {
-            countStarTemp += countStar[i];
-            if (countStarTemp >= 5 && PlayerPrefs.GetInt("UnLock1") == 0)
+            starTotal += countStar[i];
+            if (starTotal >= 5 && PlayerPrefs.GetInt("UnLock1") == 0)
             {
                 iTween.MoveTo(slide, new Vector3(-15, slide.transform.position.y, slide.transform.position.z), 1f);
                 break;
             }
-            else if (countStarTemp >= 15 && PlayerPrefs.GetInt("UnLock2") == 0)
+            else if (starTotal >= 15 && PlayerPrefs.GetInt("UnLock2") == 0)
             {
                 iTween.MoveTo(slide, new Vector3(-30, slide.transform.position.y, slide.transform.position.z), 1f);
                 break;
@@ -67,21 +67,21 @@ public class SaveStar : MonoBehaviour
 
     void CountAllStar()
     {
-        int allStar = 0;
+        int totalStars = 0;
 
         // Only the first 9 of the 27 entries are loaded from PlayerPrefs.
         for (int i = 0; i < 9; i++)
         {
-            int starTemp = PlayerPrefs.GetInt("CountStar" + i);
-            oldCountStar[i] = starTemp;
+            int savedStars = PlayerPrefs.GetInt("CountStar" + i);
+            oldCountStar[i] = savedStars;
             // Keeps the higher of the in-memory and saved counts, so stars already held in memory
             // are not lowered by older saved data.
-            if (countStar[i] <= starTemp)
+            if (countStar[i] <= savedStars)
             {
-                countStar[i] = starTemp;
+                countStar[i] = savedStars;
             }
 
-            allStar += countStar[i];
+            totalStars += countStar[i];
         }
     }
 

@@ -47,9 +47,9 @@ public class SetUpAds : MonoBehaviour {
         int count = 0;
         for (int i = 0; i < sizeInfomationApp; i++)
         {
-            Texture2D adFull = LoadDataFromServer.infomationApp[i].AdRectangle;
+            Texture2D adRectangle = LoadDataFromServer.infomationApp[i].AdRectangle;
             Texture2D adIcon = LoadDataFromServer.infomationApp[i].AdImage;
-            if (adFull == null || adIcon == null)
+            if (adRectangle == null || adIcon == null)
             {
                 continue;
             }
@@ -81,14 +81,14 @@ public class SetUpAds : MonoBehaviour {
         }
         info.icon.GetComponent<MeshRenderer>().material.mainTexture = adIcon;
     }
-    IEnumerator LoadAdRectangle(LableConstruction info, Texture2D adFull)
+    IEnumerator LoadAdRectangle(LableConstruction info, Texture2D adRectangle)
     {
-        while (adFull == null)
+        while (adRectangle == null)
         {
             yield return null;
         }
 
-        info.board.GetComponent<MeshRenderer>().material.mainTexture = adFull;
-        info.board.transform.localScale = new Vector3(adFull.width, adFull.height, 1) / 100f;
+        info.board.GetComponent<MeshRenderer>().material.mainTexture = adRectangle;
+        info.board.transform.localScale = new Vector3(adRectangle.width, adRectangle.height, 1) / 100f;
     }
 }

@@ -22,10 +22,10 @@ public class StarManager : MonoBehaviour
         // Always three shadows, at x = -2, 0 and 2, under the star slots.
         for (int i = -2; i <= 2; i += 2) 
         {
-            GameObject starTemp = Instantiate(shadow);
-            starTemp.transform.SetParent(transform);
-            starTemp.transform.localScale = Vector3.one;
-            starTemp.transform.localPosition = new Vector3(i, 0.15f, -0.2f);
+            GameObject starShadow = Instantiate(shadow);
+            starShadow.transform.SetParent(transform);
+            starShadow.transform.localScale = Vector3.one;
+            starShadow.transform.localPosition = new Vector3(i, 0.15f, -0.2f);
         }
     }
 
@@ -33,14 +33,14 @@ public class StarManager : MonoBehaviour
     {
         int starSaved = PlayerPrefs.GetInt("CountStar" + gameIndex); 
         // Uses the higher of the in-memory and saved counts, and saves it so later loads agree.
-        int startShow = SaveStar.countStar[gameIndex] > starSaved ? SaveStar.countStar[gameIndex] : starSaved;
+        int starsToShow = SaveStar.countStar[gameIndex] > starSaved ? SaveStar.countStar[gameIndex] : starSaved;
 
-        if (startShow > starSaved)
+        if (starsToShow > starSaved)
         {
-            PlayerPrefs.SetInt("CountStar" + gameIndex, startShow);
+            PlayerPrefs.SetInt("CountStar" + gameIndex, starsToShow);
         }
 
-        for (int i = 1; i <= startShow; i++) 
+        for (int i = 1; i <= starsToShow; i++) 
         {
             GameObject starTemp = Instantiate(star);
             starTemp.transform.SetParent(transform);
@@ -57,11 +57,11 @@ public class StarManager : MonoBehaviour
             }
             // Child 0 is the medal and its first child the higher badge. They are shown at 2 and
             // at 3 stars.
-            if (startShow >= 2)
+            if (starsToShow >= 2)
             {
                 transform.GetChild(0).gameObject.SetActive(true);
             }
-            if (startShow == 3)
+            if (starsToShow == 3)
             {
                 transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
             }
