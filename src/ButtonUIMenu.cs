@@ -68,19 +68,19 @@ public class ButtonUIMenu : MonoBehaviour {
 	string AutoLineDown (string text, int maxChar)
 	{
 		//auto change line when length > maxChar
-		string[] temp = text.Split(new char[] {' '});
+		string[] words = text.Split(new char[] {' '});
 		int allLength = 0;
 		text = string.Empty;
-		for (int i = 0; i < temp.Length;) {
+		for (int i = 0; i < words.Length;) {
 			string currentText = string.Empty;
-			while (currentText.Length + temp[i].Length + 1 < maxChar) {
-				currentText += " " + temp[i];
+			while (currentText.Length + words[i].Length + 1 < maxChar) {
+				currentText += " " + words[i];
 				i++;
-				if (i == temp.Length)
+				if (i == words.Length)
 					break;
 			}
 			if (currentText.Length == 0) {
-				currentText += " " + temp[i];
+				currentText += " " + words[i];
 				i++;
 			}
 			currentText += "\n";

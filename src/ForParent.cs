@@ -144,30 +144,30 @@ public class ForParent : MonoBehaviour
     /// </summary>
     string AutoLineDown(string text,int maxChar)
     {         
-        string[] tempLine = text.Split(' ');
+        string[] words = text.Split(' ');
         int acc = 0;
         text = string.Empty;
-        for (int j = 0; j < tempLine.Length; )
+        for (int j = 0; j < words.Length; )
         {
-            string temp = string.Empty;
-            while (temp.Length + tempLine[j].Length + 1 < maxChar)
+            string line = string.Empty;
+            while (line.Length + words[j].Length + 1 < maxChar)
             {
-                temp += " " + tempLine[j];
+                line += " " + words[j];
                 j++;
-                if (j == tempLine.Length)
+                if (j == words.Length)
                 {
                     break;
                 }
             }
-            if (temp.Length == 0)
+            if (line.Length == 0)
             {
-                temp += " " + tempLine[j];
+                line += " " + words[j];
                 j++;
             }
 
-            temp += "\n";
+            line += "\n";
 
-            text += temp;
+            text += line;
         }
         return text;
     }

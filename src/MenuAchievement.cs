@@ -97,25 +97,25 @@ public class MenuAchievement : MonoBehaviour {
     }
     string AutoLineDown(string text, int maxChar)
     {
-        string[] temp = text.Split(' ');
+        string[] words = text.Split(' ');
         int length = 0;
         text = string.Empty;
         int i = 0;
-        while (i < temp.Length)
+        while (i < words.Length)
         {
             string oneLine = string.Empty;
-            while (oneLine.Length + temp[i].Length + 1 < maxChar)
+            while (oneLine.Length + words[i].Length + 1 < maxChar)
             {
-                oneLine += " " + temp[i];
+                oneLine += " " + words[i];
                 i++;
-                if (i == temp.Length)
+                if (i == words.Length)
                 {
                     break;
                 }
             }
             if (oneLine.Length == 0)
             {
-                oneLine += " " + temp[i];
+                oneLine += " " + words[i];
                 i++;
             }
             oneLine += "\n";
