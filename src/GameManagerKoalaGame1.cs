@@ -48,7 +48,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     private GameObject MinusPlus;
     [Range(1, 100), SerializeField]
     private int timePlay;
-    private GameObject hitC;
+    private GameObject hitObject;
     public int score;
 
     [SerializeField]
@@ -74,7 +74,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     public GameObject ButtonPause;
     public GameObject ButtonSkip;
 
-    bool once;
+    bool handTutorialStarted;
 
     [SerializeField]
     private float speedMoveMounthKoala;
@@ -175,15 +175,15 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     {
         // ham xu li raycast khi pull leaf
         RaycastHit hit;
-        Ray mousePosition = Camera.main.ScreenPointToRay(Input.mousePosition);
-        if (Physics.Raycast(mousePosition, out hit))
+        Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+        if (Physics.Raycast(mouseRay, out hit))
         {
-            hitC = hit.collider.gameObject;
+            hitObject = hit.collider.gameObject;
             // Leaves can only be dragged after all three have appeared. Until then only the koala
             // and the skip button react.
             if (scripAppearLeaf.pulled)
             {
-                if (hitC.tag == "leaf")
+                if (hitObject.tag == "leaf")
                 {
                     if (Input.GetMouseButton(0))
                     {
@@ -210,7 +210,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                         //Vector3
                         Vector3 target = hit.point;
                         //Remember
-                        hitC.transform.position = new Vector3(target.x, target.y, hitC.transform.position.z);
+                        hitObject.transform.position = new Vector3(target.x, target.y, hitObject.transform.position.z);
 
                     }
                     else if (Input.GetMouseButtonUp(0))
@@ -218,19 +218,19 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                         bool inMouth = false;
                         // The mouth is a box around targetTransforms: mouthLength either side in x
                         // and mouthWidth either side in y.
-                        if (hitC.transform.position.x > targetTransforms.position.x - mouthLength)
+                        if (hitObject.transform.position.x > targetTransforms.position.x - mouthLength)
                         {
-                            if (hitC.transform.position.x < targetTransforms.position.x + mouthLength)
+                            if (hitObject.transform.position.x < targetTransforms.position.x + mouthLength)
                             {
-                                if (hitC.transform.position.y > targetTransforms.position.y - mouthWidth)
+                                if (hitObject.transform.position.y > targetTransforms.position.y - mouthWidth)
                                 {
-                                    if (hitC.transform.position.y < targetTransforms.position.y + mouthWidth)
+                                    if (hitObject.transform.position.y < targetTransforms.position.y + mouthWidth)
                                     {
                                         inMouth = true;
                                         // A leaf's object name is its index ("0", "1", "2"). It
                                         // must parse to the index at this place in the appearance
                                         // order.
-                                        if (int.Parse(hitC.name) == scripAppearLeaf.rememberIndexLeaf[count])
+                                        if (int.Parse(hitObject.name) == scripAppearLeaf.rememberIndexLeaf[count])
                                         {
                                             // In the tutorial, PullLeafTutotial increases count
                                             // instead, so it is not counted twice.
@@ -242,9 +242,9 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                                             //Countro appear next leaf
                                             PullLeafTutotial();
                                             //Leaf dissapear
-                                            coroutineLeaf = StartCoroutine(EatLeaf(hitC, 0.09f));
+                                            coroutineLeaf = StartCoroutine(EatLeaf(hitObject, 0.09f));
                                             //move
-                                            coroutineLeafMove = StartCoroutine(MoveToKoala(hitC, targetTransforms.position, speedMoveMounthKoala));
+                                            coroutineLeafMove = StartCoroutine(MoveToKoala(hitObject, targetTransforms.position, speedMoveMounthKoala));
                                             // Koala Eating 
                                             skeleton_Koala.timeScale = 1;
                                             skeleton_Koala.AnimationName = "eating";
@@ -252,7 +252,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                                             //Pull
                                             PullLeafRight();
                                         }
-                                        else if (int.Parse(hitC.name) != scripAppearLeaf.rememberIndexLeaf[count])
+                                        else if (int.Parse(hitObject.name) != scripAppearLeaf.rememberIndexLeaf[count])
                                         {
                                             // Dropping one of the first two leaves wrong makes all
                                             // leaves fall. Dropping the last one wrong only
@@ -274,7 +274,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                                             AudioManager.audio.setActiveSoundAgain("eatFall");
                                             //show index fail
                                             Invoke("MinusScore", timeMinusScore);
-                                            hitC.transform.position = OutLeaf.position;
+                                            hitObject.transform.position = OutLeaf.position;
                                             scripAppearLeaf.pulled = false;
                                             // Any wrong drop resets the sequence, so the player
                                             // must start again with the first leaf of the next
@@ -304,7 +304,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                             AudioManager.audio.setActiveSoundAgain("eatFall");
                             //Index fail
                             Invoke("MinusScore", timeMinusScore);
-                            hitC.transform.position = OutLeaf.position;
+                            hitObject.transform.position = OutLeaf.position;
                             skeleton_Koala.timeScale = 1f;
                             scripAppearLeaf.pulled = false;
                             count = 0;
@@ -319,17 +319,17 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                     }
                     if (Input.GetMouseButtonDown(0))
                     {
-                        if (hitC.name == "0")
+                        if (hitObject.name == "0")
                         {
                             leafIndex[1].GetComponent<BoxCollider>().enabled = false;
                             leafIndex[2].GetComponent<BoxCollider>().enabled = false;
                         }
-                        else if (hitC.name == "1")
+                        else if (hitObject.name == "1")
                         {
                             leafIndex[0].GetComponent<BoxCollider>().enabled = false;
                             leafIndex[2].GetComponent<BoxCollider>().enabled = false;
                         }
-                        else if (hitC.name == "2")
+                        else if (hitObject.name == "2")
                         {
                             leafIndex[1].GetComponent<BoxCollider>().enabled = false;
                             leafIndex[0].GetComponent<BoxCollider>().enabled = false;
@@ -339,7 +339,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                     }
                 }
             }
-            else if (hitC.name == "Koala" && Input.GetMouseButtonDown(0))
+            else if (hitObject.name == "Koala" && Input.GetMouseButtonDown(0))
             {
                 if (Input.GetMouseButtonDown(0))
                 {
@@ -352,7 +352,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
             }
             // Skip marks the tutorial as done and reloads the scene, so the round starts with the
             // timer running.
-            if (hitC.name == "buttonSkip")
+            if (hitObject.name == "buttonSkip")
             {
                 if (Input.GetMouseButton(0))
                 {
@@ -535,12 +535,12 @@ public class GameManagerKoalaGame1 : MonoBehaviour
                 // Moves the hand 1.5% of the remaining distance each frame. BackTransform snaps it
                 // back to the leaf every 4 s.
                 handTutorial.transform.position = Vector3.Lerp(handTutorial.transform.position, targetTransforms.position, 1.5f * 0.01f);
-                if (once == false)
+                if (handTutorialStarted == false)
                 {
                     tutorial.SetActive(true);
 
                     InvokeRepeating("BackTransform", 0f, 4f);
-                    once = true;
+                    handTutorialStarted = true;
                 }
 
             }

@@ -48,7 +48,7 @@ public class KoalaController : MonoBehaviour {
 	bool checkStart;
 	bool checkRunStart;
 	GameObject[] branch;
-	float tempx;
+	float steerInput;
 	int checkRight;
 	public float speedBust;
 	public float speedBust2;
@@ -86,43 +86,44 @@ public class KoalaController : MonoBehaviour {
 
 		if(checkFly && checkControl==false)
 		{
-			tempx = Input.acceleration.x * 10;
-			transform.Translate(tempx * speedSkew * Time.deltaTime, 0, 0);
+			steerInput = Input.acceleration.x * 10;
+			transform.Translate(steerInput * speedSkew * Time.deltaTime, 0, 0);
 		}
 			
 	}
 	/// <summary>
-	/// Runs after ControlPhone and before ControlBalloon in Update. With no arrow key held, tempx
-	/// keeps the tilt value while tilt steers, so the balloons follow it; otherwise it is reset to 0.
+	/// Runs after ControlPhone and before ControlBalloon in Update. With no arrow key held,
+	/// steerInput keeps the tilt value while tilt steers, so the balloons follow it; otherwise it is
+	/// reset to 0.
 	/// </summary>
 	private void ControlBalloonLaptop(){
 		if(Input.GetKey(KeyCode.RightArrow)){
-			tempx = 2;
+			steerInput = 2;
 		}
 		else if(Input.GetKey(KeyCode.LeftArrow)){
-			tempx = - 2;
+			steerInput = - 2;
 		}
 		else if (!checkFly || checkControl) {
-			tempx = 0;
+			steerInput = 0;
 		}
 	}
 	private void ControlBalloon(){
 		// The dead zone is the closed interval [-between, between]; inside it every balloon is
-		// stopped, outside it each gets velocity fReBound * tempx * parameter, so the sign of
-		// tempx sets the direction.
-		if (tempx < -between) {
+		// stopped, outside it each gets velocity fReBound * steerInput * parameter, so the sign of
+		// steerInput sets the direction.
+		if (steerInput < -between) {
 			for (int i = 0; i < AnimationBalloon.instante.balloonObjects.Count; i++) {
 				if (AnimationBalloon.instante.balloonObjects [i] != null) {
-					AnimationBalloon.instante.balloonObjects [i].GetComponent<Rigidbody2D> ().velocity = new Vector2 (fReBound * tempx * parameter, 0);
+					AnimationBalloon.instante.balloonObjects [i].GetComponent<Rigidbody2D> ().velocity = new Vector2 (fReBound * steerInput * parameter, 0);
 				}
 			}
-		} else if (tempx > between) {
+		} else if (steerInput > between) {
 			for (int j = 0; j < AnimationBalloon.instante.balloonObjects.Count; j++) {
 				if (AnimationBalloon.instante.balloonObjects [j] != null) {
-					AnimationBalloon.instante.balloonObjects [j].GetComponent<Rigidbody2D> ().velocity = new Vector2 (fReBound * tempx * parameter, 0);
+					AnimationBalloon.instante.balloonObjects [j].GetComponent<Rigidbody2D> ().velocity = new Vector2 (fReBound * steerInput * parameter, 0);
 				}
 			}
-		} else if (tempx >= (-between) && tempx <= between) {
+		} else if (steerInput >= (-between) && steerInput <= between) {
 			for (int j = 0; j < AnimationBalloon.instante.balloonObjects.Count; j++) {
 				if (AnimationBalloon.instante.balloonObjects [j] != null) {
 					AnimationBalloon.instante.balloonObjects [j].GetComponent<Rigidbody2D> ().velocity = new Vector2 (0,0);
@@ -316,9 +317,9 @@ public class KoalaController : MonoBehaviour {
 			Destroy(star.gameObject,0.5f);
 		}
 	}
-	IEnumerator WaitBoxCreeper(GameObject coll1){
+	IEnumerator WaitBoxCreeper(GameObject boxCreeper){
 		yield return new WaitForSeconds(2);
-		coll1.GetComponent<PolygonCollider2D>().enabled = true;
+		boxCreeper.GetComponent<PolygonCollider2D>().enabled = true;
 	}
 	void IncreaseBalloon(Collision2D coll){
 		// Only a loose balloon (its string LineRenderer disabled) can be picked up; attached ones
@@ -373,24 +374,24 @@ public class KoalaController : MonoBehaviour {
 	/// </summary>
 	GameObject CheckBallonPositionRight(List<GameObject> balloonObjects){
 		if (balloonObjects.Count > 0) {
-			GameObject gameObjectTemp = shadow.gameObject;
-			float postionTemp = 0;
+			GameObject chosenBalloon = shadow.gameObject;
+			float chosenX = 0;
 			for (int i = 0; i < balloonObjects.Count; i++) {
 				if (balloonObjects [i].GetComponent<LineRenderer> ().enabled == true) {
-					gameObjectTemp = balloonObjects [i].gameObject;
-					postionTemp = balloonObjects [i].gameObject.transform.position.x;
+					chosenBalloon = balloonObjects [i].gameObject;
+					chosenX = balloonObjects [i].gameObject.transform.position.x;
 				}
 			}
 			// Starts from the last connected balloon's x rather than 0 so that balloons sitting at
 			// negative x can still win.
 			for (int i = 0; i < balloonObjects.Count; i++) {
-				if (balloonObjects [i].transform.position.x >= postionTemp
+				if (balloonObjects [i].transform.position.x >= chosenX
 					&& balloonObjects [i].GetComponent<LineRenderer> ().enabled == true) {
-					postionTemp = balloonObjects [i].transform.position.x;
-					gameObjectTemp = balloonObjects [i];
+					chosenX = balloonObjects [i].transform.position.x;
+					chosenBalloon = balloonObjects [i];
 				}
 			}
-			return gameObjectTemp.gameObject;
+			return chosenBalloon.gameObject;
 		}
 		return shadow.gameObject;
 	}
@@ -399,22 +400,22 @@ public class KoalaController : MonoBehaviour {
 	/// </summary>
 	GameObject CheckBallonPositionLeft(List<GameObject> balloonObjects){
 		if (balloonObjects.Count > 0) {
-			GameObject gameObjectTemp = shadow.gameObject;
-			float postionTemp = 0;
+			GameObject chosenBalloon = shadow.gameObject;
+			float chosenX = 0;
 			for (int i = 0; i < balloonObjects.Count; i++) {
 				if (balloonObjects [i].GetComponent<LineRenderer> ().enabled == true) {
-					gameObjectTemp = balloonObjects [i].gameObject;
-					postionTemp = balloonObjects [i].gameObject.transform.position.x;
+					chosenBalloon = balloonObjects [i].gameObject;
+					chosenX = balloonObjects [i].gameObject.transform.position.x;
 				}
 			}
 			for (int i = 0; i < balloonObjects.Count; i++) {
-				if (postionTemp >= balloonObjects [i].transform.position.x
+				if (chosenX >= balloonObjects [i].transform.position.x
 					&& balloonObjects [i].GetComponent<LineRenderer> ().enabled == true) {
-					postionTemp = balloonObjects [i].transform.position.x;
-					gameObjectTemp = balloonObjects [i];
+					chosenX = balloonObjects [i].transform.position.x;
+					chosenBalloon = balloonObjects [i];
 				}
 			}
-			return gameObjectTemp.gameObject;
+			return chosenBalloon.gameObject;
 		}
 		return shadow.gameObject;
 	}
