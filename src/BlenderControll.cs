@@ -5,7 +5,7 @@ using Spine.Unity;
 
 public class BlenderControll : MonoBehaviour {
 	public SkeletonAnimation blender;
-	GameObject hitB;
+	GameObject hitObject;
 	public bool check = false;
 	public bool finished = false;
 	public bool checkOne = false;
@@ -76,8 +76,8 @@ public class BlenderControll : MonoBehaviour {
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		if (Physics.Raycast(ray,out hit)) {
-			hitB = hit.collider.gameObject;
-			if (hitB.name == "button") {
+			hitObject = hit.collider.gameObject;
+			if (hitObject.name == "button") {
 				if (Input.GetMouseButtonDown (0) && check == true) {
 					LeafControl.instate.CanInvokePress ();
 					AudioManager.audio.setActiveSoundAgain ("pressButton");
@@ -121,22 +121,22 @@ public class BlenderControll : MonoBehaviour {
 		AudioManager.audio.disActiveSound ("blenderRun");
 		AudioManager.audio.setActiveSound ("blenderRun");
 
-		float doneBlender = blender.skeleton.data.FindAnimation ("run").duration;
-		float doneBlender2 = blender.skeleton.data.FindAnimation ("cover_out").duration;
+		float runDuration = blender.skeleton.data.FindAnimation ("run").duration;
+		float coverOutDuration = blender.skeleton.data.FindAnimation ("cover_out").duration;
 
-		float doneCup = skeleton_Cup [0].skeleton.data.FindAnimation ("do nuoc").duration;
-		float doneCup2 = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_out").duration;
-		float doneCup3 = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_in").duration;
+		float pourDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("do nuoc").duration;
+		float cupOutDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_out").duration;
+		float cupInDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_in").duration;
 
-		blenderCoroutine[2] = StartCoroutine (Animation (doneBlender, false, blender, "cover_out"));
+		blenderCoroutine[2] = StartCoroutine (Animation (runDuration, false, blender, "cover_out"));
 		// The bar is judged 0.2 seconds before the "run" animation ends; above 0.95 counts as
 		// full, so a bar that reached 1 always succeeds.
-		blenderCoroutine[0] = StartCoroutine (EffectImageBar(doneBlender - 0.2f));
-		blenderCoroutine[3] = StartCoroutine (Animation(doneBlender2 + doneBlender, false,blender,"water_down"));
+		blenderCoroutine[0] = StartCoroutine (EffectImageBar(runDuration - 0.2f));
+		blenderCoroutine[3] = StartCoroutine (Animation(coverOutDuration + runDuration, false,blender,"water_down"));
 
 		// ChangeScreenUp waits for blender run, cover out and all three cup animations, read from
 		// the first cup only; Fail cancels this call.
-		Invoke ("ChangeScreenUp", doneBlender+doneBlender2+doneCup+doneCup2+doneCup3);
+		Invoke ("ChangeScreenUp", runDuration+coverOutDuration+pourDuration+cupOutDuration+cupInDuration);
 		
 	}
 
@@ -231,10 +231,10 @@ public class BlenderControll : MonoBehaviour {
 			GM_Koala_3.instate.score--;
 		}
 
-		// hitB holds the last object the ray hit, so the popup appears at the button.
-		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity);
-		B.GetComponent<ScorePopEffect>().SetPopScore(-1);
-		Destroy (B, 1);
+		// hitObject holds the last object the ray hit, so the popup appears at the button.
+		GameObject scorePopup = Instantiate (MinusPlus, hitObject.transform.position, Quaternion.identity);
+		scorePopup.GetComponent<ScorePopEffect>().SetPopScore(-1);
+		Destroy (scorePopup, 1);
 		LeafControl.instate.BackToInitial ();
 		ChangeScreenUp ();
 		AudioManager.audio.disActiveSound ("blenderRun");
@@ -250,25 +250,25 @@ public class BlenderControll : MonoBehaviour {
 		checkPressUp = false;
 		AudioManager.audio.setActiveSoundAgain ("eatPoint");
 		UIFull.SetActive (false);
-		GameObject U = Instantiate (particleEffect, ImageUITime.transform.position, Quaternion.identity);
-		Destroy (U, 0.5f);
+		GameObject effect = Instantiate (particleEffect, ImageUITime.transform.position, Quaternion.identity);
+		Destroy (effect, 0.5f);
 		GetScoreGame.instance.UpdateScore (1);
 		GM_Koala_3.instate.score++;
-		GameObject B = Instantiate (MinusPlus, hitB.transform.position, Quaternion.identity);
-		Destroy (B, 1);
+		GameObject scorePopup = Instantiate (MinusPlus, hitObject.transform.position, Quaternion.identity);
+		Destroy (scorePopup, 1);
 
 		// Every cup uses the first cup's durations, so all cups pour and move in step; the pour
 		// starts half a second after the blender's "water_down" length.
-		foreach (SkeletonAnimation skeleton_Cup2 in skeleton_Cup) {
-			float skeCup2 = skeleton_Cup [0].skeleton.data.FindAnimation ("do nuoc").duration;
-			float skeCup3 = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_out").duration;
-			float skeCup4 = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_in").duration;
+		foreach (SkeletonAnimation cup in skeleton_Cup) {
+			float pourDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("do nuoc").duration;
+			float cupOutDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_out").duration;
+			float cupInDuration = skeleton_Cup [0].skeleton.data.FindAnimation ("cup_in").duration;
 
-			float doneBlender = blender.skeleton.data.FindAnimation ("water_down").duration;
+			float waterDownDuration = blender.skeleton.data.FindAnimation ("water_down").duration;
 
-			StartCoroutine (Animation (0.5f + doneBlender, false, skeleton_Cup2, "do nuoc", 0.68f, "Water"));
-			StartCoroutine (Animation (skeCup2+0.5f+doneBlender, false, skeleton_Cup2, "cup_out","cup"));
-			StartCoroutine (Animation (skeCup2+skeCup3+0.5f+doneBlender, false, skeleton_Cup2, "cup_in","cup"));
+			StartCoroutine (Animation (0.5f + waterDownDuration, false, cup, "do nuoc", 0.68f, "Water"));
+			StartCoroutine (Animation (pourDuration+0.5f+waterDownDuration, false, cup, "cup_out","cup"));
+			StartCoroutine (Animation (pourDuration+cupOutDuration+0.5f+waterDownDuration, false, cup, "cup_in","cup"));
 		}
 
 	}

@@ -11,7 +11,7 @@ public class GM_Koala_3 : MonoBehaviour
     [SerializeField] GameObject MenuComplete;
     public bool check= false;
 
-    bool checkOneTutorial;
+    bool roundEnded;
     //dieukhien background
     [SerializeField] Transform background;
     [SerializeField] float speedFall;
@@ -34,14 +34,14 @@ public class GM_Koala_3 : MonoBehaviour
 
     public static GM_Koala_3 instate;
 
-    bool once;
+    bool introStarted;
 
     public GameObject tutorial;
 
-    bool press;
+    bool pressHintStarted;
     bool tutorialWait;
 
-    bool aboved;
+    bool backgroundStopped;
 
     [SerializeField] GameObject ButtonPause;
     [SerializeField] GameObject ButtonSkip;
@@ -73,7 +73,7 @@ public class GM_Koala_3 : MonoBehaviour
         if(StartGame.startGame)
         {
             // Runs the intro setup once, on the first frame after StartGame.startGame is set.
-            if (!once)
+            if (!introStarted)
             {
                 if (PlayerPrefs.GetInt("tutorial") == 0)
                 {
@@ -91,7 +91,7 @@ public class GM_Koala_3 : MonoBehaviour
                 skeleton_Leaf.timeScale = 1;
                 // Switches to the looping idle animation after one full play of leaf_in.
                 Invoke("AnimationIdle", skeleton_Leaf.skeleton.data.FindAnimation("leaf_in").duration);
-                once = true;
+                introStarted = true;
             }
 
             ControlBarTime();
@@ -113,7 +113,7 @@ public class GM_Koala_3 : MonoBehaviour
         if (PlayerPrefs.GetInt("tutorial") == 1)
         {
             // Makes the end-of-round block run once.
-            if (!checkOneTutorial)
+            if (!roundEnded)
             {
                 // Moves 18 / timePlay units per second, so it covers 18 units in timePlay seconds;
                 // with timePlay 30 that is 0.6 units per second.
@@ -138,7 +138,7 @@ public class GM_Koala_3 : MonoBehaviour
                     // Zero speed freezes any background move still scheduled.
                     speedFall = 0;
 
-                    checkOneTutorial = true;
+                    roundEnded = true;
                 }
             }
            
@@ -173,7 +173,7 @@ public class GM_Koala_3 : MonoBehaviour
             LeafControl.instate.CanInvokePress();
             BlenderControll.instate.blender.AnimationName = "wait_cover_in";
             BlenderControll.instate.blender.Reset();
-            aboved = true;
+            backgroundStopped = true;
 
             actionUp = true;
             action = false;
@@ -217,12 +217,12 @@ public class GM_Koala_3 : MonoBehaviour
         if (PlayerPrefs.GetInt("tutorial") == 0 )
         {
             
-            if (once && LeafControl.instate.changeScence && !press)
+            if (introStarted && LeafControl.instate.changeScence && !pressHintStarted)
             {
                 tutorial.SetActive(false);
                 tutorial.transform.GetChild(0).gameObject.SetActive(false);
                 StartCoroutine(PressButton(3));
-                press = true;
+                pressHintStarted = true;
             }
 
             if(BlenderControll.instate.checkPressTutorial)
@@ -235,7 +235,7 @@ public class GM_Koala_3 : MonoBehaviour
 
             // Runs once: setting the flag to 1 sends later frames to the else branch. It takes one
             // point off both the shown score and score.
-            if(aboved)
+            if(backgroundStopped)
             {
                 PlayerPrefs.SetInt("tutorial", 1);
                 GetScoreGame.instance.UpdateScore(-1);

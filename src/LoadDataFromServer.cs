@@ -197,21 +197,21 @@ public class LoadDataFromServer : MonoBehaviour {
     }
     Texture2D LoadData(string nameTexture)
     {
-        string[] n = nameTexture.Split('/');
-        if (n.Length >= 2)
+        string[] pathParts = nameTexture.Split('/');
+        if (pathParts.Length >= 2)
         {
             Texture2D img = new Texture2D(0, 0);
-            string name = null;
-            for (int i = 0; i < n.Length; i++)
+            string fileName = null;
+            for (int i = 0; i < pathParts.Length; i++)
             {
-                name += n[i];
+                fileName += pathParts[i];
             }
-            if (!IsPlainFileName(name))
+            if (!IsPlainFileName(fileName))
             {
                 Destroy(img);
                 return null;
             }
-            string path = Application.streamingAssetsPath + "/" + name;
+            string path = Application.streamingAssetsPath + "/" + fileName;
             if (File.Exists(path))
             {
                 if (img.LoadImage(File.ReadAllBytes(path)) == true)

@@ -8,10 +8,10 @@ using System.Collections;
 public class Scroll : MonoBehaviour 
 {
 
-    Vector3 positionRoot;
+    Vector3 grabOffset;
     Vector3 slidePosition;
     float inputX;
-    int countOld;
+    int currentPage;
     int touchCount;
     bool isSlided;
     [SerializeField]
@@ -74,14 +74,14 @@ public class Scroll : MonoBehaviour
     {
         if (transform.position.x <= 0)
         {
-            // countOld is the current page index. A page change replays the board sound, re-arms
-            // the wave, and cancels a pending ReturnDefault.
-            if (Mathf.RoundToInt(transform.position.x / -15) != countOld)
+            // A page change replays the board sound, re-arms the wave, and cancels a pending
+            // ReturnDefault.
+            if (Mathf.RoundToInt(transform.position.x / -15) != currentPage)
             {
                 AudioManager.audio.disActiveSound("Menu_character_board_in");
                 AudioManager.audio.setActiveSound("Menu_character_board_in");
                 ok = true;
-                countOld = Mathf.RoundToInt(transform.position.x / -15);
+                currentPage = Mathf.RoundToInt(transform.position.x / -15);
                 StopAllCoroutines();
             }
             for (int i = 0; i < menuCharacter.Length; i++)
@@ -99,10 +99,10 @@ public class Scroll : MonoBehaviour
                     }
                 }
 
-                int x = Mathf.RoundToInt(transform.position.x / -15);
-                if (x < menuCharacter.Length)
+                int page = Mathf.RoundToInt(transform.position.x / -15);
+                if (page < menuCharacter.Length)
                 {
-                    menuCharacter[x].SetActive(true);
+                    menuCharacter[page].SetActive(true);
                 }
 
                 if (i == Mathf.RoundToInt(transform.position.x / -15) && ok)
@@ -148,14 +148,14 @@ public class Scroll : MonoBehaviour
                             // page. The test below likewise excludes the last page.
                             if (transform.position.x <= -10)
                             {
-                                iTween.MoveTo(gameObject, new Vector3(-countOld * 15 + 15, 0, 0), timeScroll);
+                                iTween.MoveTo(gameObject, new Vector3(-currentPage * 15 + 15, 0, 0), timeScroll);
                             }
                         }
                         if (hit.collider.gameObject.name == "ButtonNextSlide")
                         {
                             if (transform.position.x > maxCharacter*-15 + 10)
                             {
-                                iTween.MoveTo(gameObject, new Vector3(-countOld * 15 - 15, 0, 0), timeScroll);
+                                iTween.MoveTo(gameObject, new Vector3(-currentPage * 15 - 15, 0, 0), timeScroll);
                             }
                         }
                     }
@@ -168,8 +168,8 @@ public class Scroll : MonoBehaviour
     {
         Vector3 mousePos = cameraControl.ScreenToWorldPoint(Input.mousePosition);
 		mousePos.z = transform.position.z ;
-		// Zeroing y and z keeps dragging horizontal. positionRoot holds the grab offset, so
-		// transform y and z stay unchanged.
+		// Zeroing y and z keeps dragging horizontal. grabOffset carries the transform's y and z,
+		// so they stay unchanged.
 		mousePos.y = 0;
         if (Input.touchCount > 0)
         {
@@ -182,7 +182,7 @@ public class Scroll : MonoBehaviour
                 startSlide = true;
                 inputX = mousePos.x;
                 iTween.Stop(gameObject);
-                positionRoot = mousePos - transform.position;
+                grabOffset = mousePos - transform.position;
             }
         }
         else
@@ -192,7 +192,7 @@ public class Scroll : MonoBehaviour
 
         if (Input.GetMouseButton(0) && startSlide)
         {
-			transform.position = mousePos - positionRoot;
+			transform.position = mousePos - grabOffset;
 		}
         if (Input.GetMouseButtonUp(0))
         {
@@ -203,18 +203,18 @@ public class Scroll : MonoBehaviour
                     startSlide = false ;
                     isSlided = true;
                     // A swipe of more than 4 world units from the grab point moves one page.
-                    // Anything shorter snaps back to page countOld.
+                    // Anything shorter snaps back to page currentPage.
                     if (mousePos.x < inputX - 4)
                     {
-                        iTween.MoveTo(gameObject, new Vector3(countOld * -15 - 15, 0, 0), timeScroll);
+                        iTween.MoveTo(gameObject, new Vector3(currentPage * -15 - 15, 0, 0), timeScroll);
                     }
                     else if (mousePos.x > inputX + 4)
                     {
-                        iTween.MoveTo(gameObject, new Vector3(countOld * -15 + 15, 0, 0), timeScroll);
+                        iTween.MoveTo(gameObject, new Vector3(currentPage * -15 + 15, 0, 0), timeScroll);
                     }
                     else
                     {
-                        iTween.MoveTo(gameObject, new Vector3(countOld * -15, 0, 0), timeScroll);
+                        iTween.MoveTo(gameObject, new Vector3(currentPage * -15, 0, 0), timeScroll);
                     }
 
                     if (mousePos.x == inputX)
@@ -224,11 +224,11 @@ public class Scroll : MonoBehaviour
                     // A release with raw Mouse X beyond ±1 also requests a one-page move.
                     if (Input.GetAxisRaw("Mouse X") < -1)
                     {
-                        iTween.MoveTo(gameObject, new Vector3(countOld * -15 - 15, 0, 0), timeScroll);
+                        iTween.MoveTo(gameObject, new Vector3(currentPage * -15 - 15, 0, 0), timeScroll);
                     }
                     if (Input.GetAxisRaw("Mouse X") > 1)
                     {
-                        iTween.MoveTo(gameObject, new Vector3(countOld * -15 + 15, 0, 0), timeScroll);
+                        iTween.MoveTo(gameObject, new Vector3(currentPage * -15 + 15, 0, 0), timeScroll);
                     }
                 }
             }

@@ -19,7 +19,7 @@ public class UIControl : MonoBehaviour {
 	private GameObject blurTexture;
 
 	private GameObject buttonSound;
-	private bool isStartGame;
+	private bool startGameBeforePause;
 
 	/// <summary>
 	/// CheckSceneEndGame runs first so the completion count is saved before any menu logic.
@@ -126,7 +126,7 @@ public class UIControl : MonoBehaviour {
 	/// </summary>
 	void PauseGame () {
 		if(buttonPause != null) {
-			isStartGame = StartGame.startGame;
+			startGameBeforePause = StartGame.startGame;
 			StartGame.startGame = false;
 
 			menu.SetActive(true);
@@ -231,7 +231,7 @@ public class UIControl : MonoBehaviour {
 		}
 		
 		else if(button.name == "ButtonPlay") {
-			StartGame.startGame = isStartGame;
+			StartGame.startGame = startGameBeforePause;
 			Time.timeScale = 1f;
 			menu.GetComponentInChildren<Animator>().SetTrigger("Close");
 			Invoke ("ReturnMainGameAfterPause", 0.5f);
