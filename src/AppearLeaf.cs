@@ -72,9 +72,9 @@ public class AppearLeaf : MonoBehaviour
         {
             int randomIndex = UnityEngine.Random.Range(0, list_Leaf.Count);
             skeleton_Leaf[list_Leaf[randomIndex]].timeScale = 1f;
-            float timeEatFall = skeleton_Leaf[0].skeleton.data.FindAnimation("leaf_in").duration;
+            float timeLeafIn = skeleton_Leaf[0].skeleton.data.FindAnimation("leaf_in").duration;
             AudioManager.audio.setActiveSoundAgain("falling");
-            StartCoroutine(ChangeAnimation(timeEatFall, randomIndex, "leaf_idle", true));
+            StartCoroutine(ChangeAnimation(timeLeafIn, randomIndex, "leaf_idle", true));
         }
 
         // This fires on the tick after the second leaf is recorded, which is while the third leaf
@@ -90,16 +90,16 @@ public class AppearLeaf : MonoBehaviour
     {
         CancelInvoke("RandomAppearLeaf");
     }
-    IEnumerator ChangeAnimation(float timeWait, int randomIndex1, string animationName, bool checkLoop)
+    IEnumerator ChangeAnimation(float timeWait, int listIndex, string animationName, bool checkLoop)
     {
         yield return new WaitForSeconds(timeWait);
-        // randomIndex1 indexes list_Leaf, not skeleton_Leaf. It must still point to the same entry
+        // listIndex indexes list_Leaf, not skeleton_Leaf. It must still point to the same entry
         // when the wait ends, so nothing may change list_Leaf in between.
-        skeleton_Leaf[list_Leaf[randomIndex1]].loop = checkLoop;
-        skeleton_Leaf[list_Leaf[randomIndex1]].AnimationName = animationName;
-        rememberIndexLeaf.Add(list_Leaf[randomIndex1]);
-        AppearIndexTutorial(list_Leaf[randomIndex1]);
-        list_Leaf.RemoveAt(randomIndex1);
+        skeleton_Leaf[list_Leaf[listIndex]].loop = checkLoop;
+        skeleton_Leaf[list_Leaf[listIndex]].AnimationName = animationName;
+        rememberIndexLeaf.Add(list_Leaf[listIndex]);
+        AppearIndexTutorial(list_Leaf[listIndex]);
+        list_Leaf.RemoveAt(listIndex);
     }
     IEnumerator WaitPull()
     {

@@ -98,10 +98,10 @@ public class AudioManager : MonoBehaviour {
 					audioSound [i].SetActive (true);
 					// The template itself is stopped so that only the clone is heard.
 					audioSound [i].GetComponent<AudioSource>().Stop();
-					GameObject audio = GameObject.Instantiate(audioSound[i]);
+					GameObject soundClone = GameObject.Instantiate(audioSound[i]);
 					
-					audio.transform.SetParent(transform);
-					Destroy(audio, audio.GetComponent<AudioSource>().clip.length);
+					soundClone.transform.SetParent(transform);
+					Destroy(soundClone, soundClone.GetComponent<AudioSource>().clip.length);
 				}
 			}
 		}
@@ -113,10 +113,10 @@ public class AudioManager : MonoBehaviour {
 				if (soundName == audioSound [i].name) {
 					audioSound [i].SetActive (true);
 					audioSound [i].GetComponent<AudioSource>().Stop();
-					GameObject audio = GameObject.Instantiate(audioSound[i]);
+					GameObject soundClone = GameObject.Instantiate(audioSound[i]);
 					
-					audio.transform.SetParent(transform);
-					Destroy(audio, timeDestroy);
+					soundClone.transform.SetParent(transform);
+					Destroy(soundClone, timeDestroy);
 				}
 			}
 		}

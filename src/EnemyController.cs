@@ -16,13 +16,13 @@ public class EnemyController : MonoBehaviour
 	public static EnemyController instante;
 	LevelGame  m_levelGame ;
 	LevelV  m_levelv ;
-	Vector3 transformCreeper1 = new Vector3 (0, 0, 0);
-	Vector3 transformCreeper2 = new Vector3 (0, 0, 0);
-	Vector3 transformCreeper3 = new Vector3 (0, 0, 0);
-	Vector3 transformCreeper4 = new Vector3 (0, 0, 0);
-	Vector3 transformChipmunk1 = new Vector3 (0, 0, 0);
-	Vector3 transformChipmunk2 = new Vector3 (0, 0, 0);
-	Vector3 transformChipmunk3 = new Vector3 (0, 0, 0);
+	Vector3 positionCreeper1 = new Vector3 (0, 0, 0);
+	Vector3 positionCreeper2 = new Vector3 (0, 0, 0);
+	Vector3 positionCreeper3 = new Vector3 (0, 0, 0);
+	Vector3 positionCreeper4 = new Vector3 (0, 0, 0);
+	Vector3 positionChipmunk1 = new Vector3 (0, 0, 0);
+	Vector3 positionChipmunk2 = new Vector3 (0, 0, 0);
+	Vector3 positionChipmunk3 = new Vector3 (0, 0, 0);
 	Coroutine throwPineNut;
 
 	void Start ()
@@ -34,15 +34,15 @@ public class EnemyController : MonoBehaviour
 		AudioManager.audio.setActiveSoundAgain("creeper");
 
 		//creeper position
-		transformCreeper1 = new Vector3 (skeleton_creeper.transform.position.x, 20f, skeleton_creeper.transform.position.z);
-		transformCreeper2 = new Vector3 (-skeleton_creeper.transform.position.x, 40f, skeleton_creeper.transform.position.z);
-		transformCreeper3 = new Vector3 (-skeleton_creeper.transform.position.x, 62f, skeleton_creeper.transform.position.z);
-		transformCreeper4 = new Vector3 (-skeleton_creeper.transform.position.x, 78f, skeleton_creeper.transform.position.z);
+		positionCreeper1 = new Vector3 (skeleton_creeper.transform.position.x, 20f, skeleton_creeper.transform.position.z);
+		positionCreeper2 = new Vector3 (-skeleton_creeper.transform.position.x, 40f, skeleton_creeper.transform.position.z);
+		positionCreeper3 = new Vector3 (-skeleton_creeper.transform.position.x, 62f, skeleton_creeper.transform.position.z);
+		positionCreeper4 = new Vector3 (-skeleton_creeper.transform.position.x, 78f, skeleton_creeper.transform.position.z);
 
 		//chipmank position
-		transformChipmunk1 = new Vector3 (-skeleton_chipmunk.transform.position.x, 35f, skeleton_chipmunk.transform.position.z);
-		transformChipmunk2 = new Vector3 (-skeleton_chipmunk.transform.position.x, 68f, skeleton_chipmunk.transform.position.z);
-		transformChipmunk3 = new Vector3 (skeleton_chipmunk.transform.position.x, 83f, skeleton_chipmunk.transform.position.z);
+		positionChipmunk1 = new Vector3 (-skeleton_chipmunk.transform.position.x, 35f, skeleton_chipmunk.transform.position.z);
+		positionChipmunk2 = new Vector3 (-skeleton_chipmunk.transform.position.x, 68f, skeleton_chipmunk.transform.position.z);
+		positionChipmunk3 = new Vector3 (skeleton_chipmunk.transform.position.x, 83f, skeleton_chipmunk.transform.position.z);
 
 	}
 	//create loop animation for molo animation
@@ -67,40 +67,40 @@ public class EnemyController : MonoBehaviour
 	void Update ()
 	{
 
-		Script();
+		AdvanceStages();
 	}
-void Script(){
+void AdvanceStages(){
 	// Stages advance one per frame at most, and only in order. Each else-if checks the stage set
 	// by the one before it, so skipping heights still steps through them one by one.
 	if (KoalaController.instate.transform.position.y > 10f && m_levelGame == LevelGame.level_1) {
 		m_levelGame = LevelGame.level_2;
 		// The first chipmunk throw loop starts only here. Later restarts further down require
 		// throwPineNut to be non-null.
-		skeleton_creeper.transform.position = transformCreeper1;
+		skeleton_creeper.transform.position = positionCreeper1;
 		throwPineNut = StartCoroutine (ThrowPineNut ());
 		AudioManager.audio.setActiveSoundAgain("chipmunk");
 	} else if (KoalaController.instate.transform.position.y >23f && m_levelGame == LevelGame.level_2) {
 		// This stops the running throw loop, but the stored handle stays non-null, so the height
 		// checks from 30 onward can start a new one.
 		StopCoroutinethrowPineNut();
-		skeleton_creeper.transform.position = transformCreeper2;
+		skeleton_creeper.transform.position = positionCreeper2;
 		// Turning 180 degrees around y mirrors the Spine skeleton so it faces the other side at
 		// its new position.
 		skeleton_creeper.transform.rotation = Quaternion.Euler(0, 180, 0);
-		skeleton_chipmunk.transform.position = transformChipmunk1;
+		skeleton_chipmunk.transform.position = positionChipmunk1;
 		skeleton_chipmunk.transform.rotation=Quaternion.Euler(0,180,0);
 		m_levelGame = LevelGame.level_3;
 	} else if (KoalaController.instate.transform.position.y > 42f && m_levelGame == LevelGame.level_3) {
 		StopCoroutinethrowPineNut();
-		skeleton_creeper.transform.position = transformCreeper3;
-		skeleton_chipmunk.transform.position = transformChipmunk2;
+		skeleton_creeper.transform.position = positionCreeper3;
+		skeleton_chipmunk.transform.position = positionChipmunk2;
 		m_levelGame = LevelGame.level_4;
 	} else if (KoalaController.instate.transform.position.y > 70f && m_levelGame == LevelGame.level_4) {
-		skeleton_creeper.transform.position = transformCreeper4;
+		skeleton_creeper.transform.position = positionCreeper4;
 		m_levelGame = LevelGame.level_5;
 	} else if (KoalaController.instate.transform.position.y > 75f && m_levelGame == LevelGame.level_5) {
 		StopCoroutinethrowPineNut();
-		skeleton_chipmunk.transform.position = transformChipmunk3;
+		skeleton_chipmunk.transform.position = positionChipmunk3;
 		skeleton_chipmunk.transform.rotation=Quaternion.Euler(0,0,0);
 		m_levelGame = LevelGame.level_6;
 	}

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 public class LeafControl : MonoBehaviour
 {
-    GameObject hitL;
+    GameObject hitObject;
     int count;
     [SerializeField] GameObject[] leafTranforms;
     [SerializeField] GameObject[] leafs;
@@ -24,7 +24,7 @@ public class LeafControl : MonoBehaviour
 
     [SerializeField] float timeWaitTutorial;
 
-    bool once;
+    bool hintHandMoved;
 
     private void Start()
     {       
@@ -46,7 +46,7 @@ public class LeafControl : MonoBehaviour
             if (Time.timeScale != 0)
             {
                 FallLeaf();
-                Repeat();
+                CheckRoundEnd();
             }
         }
     }
@@ -59,30 +59,30 @@ public class LeafControl : MonoBehaviour
 
         if (Physics.Raycast(ray, out hit))
         {
-            hitL = hit.collider.gameObject;
+            hitObject = hit.collider.gameObject;
 
-            if (Input.GetMouseButton(0) && hitL.tag == "leaf")
+            if (Input.GetMouseButton(0) && hitObject.tag == "leaf")
             {
                 // A kinematic leaf is still on the branch. Clearing the flag below makes it fall
                 // and stops it being counted twice.
-                if (hitL.GetComponent<Rigidbody>().isKinematic == true)
+                if (hitObject.GetComponent<Rigidbody>().isKinematic == true)
                 {
                     AudioManager.audio.setActiveSoundAgain("pullLeaf");
 
                     speedBounce = speedBounceDefault;
                     speedRotate = speedRotateDefault;
-                    hitL.transform.Rotate(Vector3.up * speedRotate * Time.deltaTime); //cho chiec la xoay khi keo
-                    hitL.transform.Translate(Vector3.up * speedBounce * Time.deltaTime);
+                    hitObject.transform.Rotate(Vector3.up * speedRotate * Time.deltaTime); //cho chiec la xoay khi keo
+                    hitObject.transform.Translate(Vector3.up * speedBounce * Time.deltaTime);
                     Invoke("WaitLeafBounce", timeBounce); //sau thoi gian thi cho chiec la dung xoay
-                    listLeaf.Add(hitL);
+                    listLeaf.Add(hitObject);
                     
                 }
-                hitL.GetComponent<Rigidbody>().isKinematic = false;
+                hitObject.GetComponent<Rigidbody>().isKinematic = false;
                 
             }
 
             // Touching the skip button marks the tutorial done and reloads the scene.
-            if (hitL.name== "buttonSkip")
+            if (hitObject.name== "buttonSkip")
             {
                 if( Input.GetMouseButton(0))
                 {
@@ -100,7 +100,7 @@ public class LeafControl : MonoBehaviour
         speedRotate = 0;
     }
 
-    private void Repeat()
+    private void CheckRoundEnd()
     {
         // Eight pulled leaves end a round. This relies on each leaf being added only once.
         if (listLeaf.Count >= 8)
@@ -134,10 +134,10 @@ public class LeafControl : MonoBehaviour
     {
         GM_Koala_3.instate.tutorialWaitTime.SetActive(true);
         // The hint hand is moved only the first time. After that it no longer sits under tutorial.
-        if (!once)
+        if (!hintHandMoved)
         {
             GM_Koala_3.instate.tutorial.transform.GetChild(0).transform.SetParent(GM_Koala_3.instate.tutorialWaitTime.transform);
-            once = true;
+            hintHandMoved = true;
         }
         GM_Koala_3.instate.tutorialWaitTime.transform.GetChild(0).gameObject.SetActive(true);
         GM_Koala_3.instate.tutorialWaitTime.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("isPress", true);

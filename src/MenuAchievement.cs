@@ -71,25 +71,25 @@ public class MenuAchievement : MonoBehaviour {
     }
     void LoadMission()
     {
-        string infomation = string.Empty;
+        string missionText = string.Empty;
         if (LanguageManager.languageGame == LanguageManager.LanguageGame.English)
         {
-            infomation = LoadText("EN_TextMission");
+            missionText = LoadText("EN_TextMission");
         }
 
         else if (LanguageManager.languageGame == LanguageManager.LanguageGame.French)
         {
-            infomation = LoadText("FR_TextMission");
+            missionText = LoadText("FR_TextMission");
         }
         else if (LanguageManager.languageGame == LanguageManager.LanguageGame.VietNamese)
         {
-            infomation = LoadText("VI_TextMission");
+            missionText = LoadText("VI_TextMission");
         }
 
-        string[] text = LoadDataMission(infomation, index);
-        mission1.text = text[0];
-        mission2.text = text[1];
-        mission3.text = text[2];
+        string[] missionLines = LoadDataMission(missionText, index);
+        mission1.text = missionLines[0];
+        mission2.text = missionLines[1];
+        mission3.text = missionLines[2];
     }
     void Start()
     {

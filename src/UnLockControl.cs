@@ -23,21 +23,21 @@ public class UnLockControl : MonoBehaviour
     {
         if (IsUnLock() && PlayerPrefs.GetInt("UnLock" + index) == 0)
         {
-            GameObject go = GameObject.Find("SLIDER");
-            iTween.MoveTo(go, new Vector3(-15 * index ,go.transform.position.y, go.transform.position.z), 0.5f);
+            GameObject slider = GameObject.Find("SLIDER");
+            iTween.MoveTo(slider, new Vector3(-15 * index ,slider.transform.position.y, slider.transform.position.z), 0.5f);
         }
     }
 
     bool IsUnLock()
     {
-        int countStarTemp = 0;
+        int starTotal = 0;
 
         // Sums countStar[0] through countStar[index*3 + 1]. For example, index 2 sums entries 0–7.
         for (int i = 0; i < index*3 + 2; i++)
         {
-            countStarTemp += SaveStar.countStar[i];
+            starTotal += SaveStar.countStar[i];
         }
-        if (countStarTemp >= startToUnlock)
+        if (starTotal >= startToUnlock)
         {
             return true;
         }
