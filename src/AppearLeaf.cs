@@ -86,7 +86,7 @@ public class AppearLeaf : MonoBehaviour
         }
     }
 
-    public void CanInvokeRandomAppearLeaf()
+    public void CancelInvokeRandomAppearLeaf()
     {
         CancelInvoke("RandomAppearLeaf");
     }

@@ -79,7 +79,7 @@ public class BlenderControll : MonoBehaviour {
 			hitObject = hit.collider.gameObject;
 			if (hitObject.name == "button") {
 				if (Input.GetMouseButtonDown (0) && check == true) {
-					LeafControl.instate.CanInvokePress ();
+					LeafControl.instate.CancelInvokePress ();
 					AudioManager.audio.setActiveSoundAgain ("pressButton");
 					checkPressTutorial = true;
 					UIFull.SetActive (true);

@@ -19,7 +19,7 @@ public class GM_Koala_2 : MonoBehaviour
 	{
 		countBalloon = 3;
 		// A value of -1 keeps the screen from dimming while the level is playing.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		instate = this;
 		missiomFail.SetActive (true);
 	}

@@ -121,7 +121,7 @@ public class GM_Koala_3 : MonoBehaviour
                 else
                 {
                     BlenderControll.instate.StopBlender();
-                    LeafControl.instate.CanInvokePress();
+                    LeafControl.instate.CancelInvokePress();
                     BlenderControll.instate.blender.timeScale = 0;
                     foreach (SkeletonAnimation item in BlenderControll.instate.skeleton_Cup)
                     {
@@ -170,7 +170,7 @@ public class GM_Koala_3 : MonoBehaviour
         // stops it.
         if (background.position.y < pointStop[0].position.y && actionUp == false )
         {
-            LeafControl.instate.CanInvokePress();
+            LeafControl.instate.CancelInvokePress();
             BlenderControll.instate.blender.AnimationName = "wait_cover_in";
             BlenderControll.instate.blender.Reset();
             backgroundStopped = true;
@@ -252,7 +252,7 @@ public class GM_Koala_3 : MonoBehaviour
                 if (tutorialWaitTime.activeSelf)
                 {
                     tutorialWaitTime.SetActive(false);
-                    LeafControl.instate.CanInvokePress();
+                    LeafControl.instate.CancelInvokePress();
                 }
             }
         }

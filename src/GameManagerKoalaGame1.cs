@@ -79,7 +79,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     [SerializeField]
     private float speedMoveMounthKoala;
 
-    GameObject[] indexGameOjectFail = new GameObject[3];
+    GameObject[] indexGameObjectFail = new GameObject[3];
 
     [SerializeField]
     private GameObject[] leafIndex;
@@ -401,9 +401,9 @@ public class GameManagerKoalaGame1 : MonoBehaviour
     }
     void HideIndexFail()
     {
-        Destroy(indexGameOjectFail[0]);
-        Destroy(indexGameOjectFail[1]);
-        Destroy(indexGameOjectFail[2]);
+        Destroy(indexGameObjectFail[0]);
+        Destroy(indexGameObjectFail[1]);
+        Destroy(indexGameObjectFail[2]);
     }
     /// <summary>
     /// Shrinks the leaf by reduce each frame, about 12 frames at 0.09. Then it parks the leaf at
@@ -590,7 +590,7 @@ public class GameManagerKoalaGame1 : MonoBehaviour
             if (AppearLeaf.instante.indexTutorial[i] != null)
             {
                 // Shows the right order by placing marker i over the leaf that appeared i-th.
-                indexGameOjectFail[i] = Instantiate(AppearLeaf.instante.indexTutorial[i], leafTransformsDefault[AppearLeaf.instante.rememberIndexLeaf[i]].position, Quaternion.identity);
+                indexGameObjectFail[i] = Instantiate(AppearLeaf.instante.indexTutorial[i], leafTransformsDefault[AppearLeaf.instante.rememberIndexLeaf[i]].position, Quaternion.identity);
             }
         }
     }

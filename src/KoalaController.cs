@@ -313,8 +313,8 @@ public class KoalaController : MonoBehaviour {
 			Destroy(coll.gameObject.transform.parent.gameObject);
 			GetScoreGame.instance.UpdateScore(1);
 			score ++;
-			GameObject star = Instantiate(particleStar,coll.transform.position, Quaternion.identity);
-			Destroy(star.gameObject,0.5f);
+			GameObject starEffect = Instantiate(particleStar,coll.transform.position, Quaternion.identity);
+			Destroy(starEffect.gameObject,0.5f);
 		}
 	}
 	IEnumerator WaitBoxCreeper(GameObject boxCreeper){

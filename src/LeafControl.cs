@@ -107,7 +107,7 @@ public class LeafControl : MonoBehaviour
         {
             BlenderControll.instate.checkPressTutorial = false;
             // After the tutorial, a press hint shows if the player waits timeWaitTutorial.
-            // CanInvokePress cancels it.
+            // CancelInvokePress cancels it.
             if (PlayerPrefs.GetInt("tutorial") != 0 ) Invoke("PressButtonWaitTimeLong", timeWaitTutorial);
             BlenderControll.instate.WaitCoverIn();
             changeScence = true;
@@ -143,7 +143,7 @@ public class LeafControl : MonoBehaviour
         GM_Koala_3.instate.tutorialWaitTime.transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("isPress", true);
     }
   
-    public void CanInvokePress()
+    public void CancelInvokePress()
     {
         CancelInvoke("PressButtonWaitTimeLong");
     }

@@ -23,7 +23,7 @@ public class LoadDataFromServer : MonoBehaviour {
     public static LoadDataFromServer loadData;
 
     public static bool isDone = false;
-    private int countState = 0;
+    private int picturesLoaded = 0;
 
     void Awake()
     {
@@ -40,10 +40,9 @@ public class LoadDataFromServer : MonoBehaviour {
         StartCoroutine(LoadFileJson()); 
     }
 
-    IEnumerator SetUpAds(string nameInfo, string url,int index)
+    IEnumerator LoadPicture(string nameInfo, string url,int index)
     {
-        string URL = "http://ralnofen.example/notifications/adv/public/upload/images/" + url;
-        WWW data = new WWW(URL);
+        WWW data = new WWW("http://ralnofen.example/notifications/adv/public/upload/images/" + url);
         do
         {
             yield return data;
@@ -60,8 +59,8 @@ public class LoadDataFromServer : MonoBehaviour {
             try
             {
                 infomationApp[index].AdFullscreen = data.texture;
-                countState++;
-                if (countState >= infomationApp.Length * 3)
+                picturesLoaded++;
+                if (picturesLoaded >= infomationApp.Length * 3)
                 {
                     isDone = true;
                 }
@@ -73,8 +72,8 @@ public class LoadDataFromServer : MonoBehaviour {
             try
             {
                 infomationApp[index].AdImage = data.texture;
-                countState++;
-                if (countState >= infomationApp.Length * 3)
+                picturesLoaded++;
+                if (picturesLoaded >= infomationApp.Length * 3)
                 {
                     isDone = true;
                 }
@@ -86,8 +85,8 @@ public class LoadDataFromServer : MonoBehaviour {
             try
             {
                 infomationApp[index].AdRectangle = data.texture;
-                countState++;
-                if (countState >= infomationApp.Length * 3)
+                picturesLoaded++;
+                if (picturesLoaded >= infomationApp.Length * 3)
                 {
                     isDone = true;
                 }
@@ -114,7 +113,7 @@ public class LoadDataFromServer : MonoBehaviour {
             }
             else
             {
-                StartCoroutine(SetUpAds("AdFullscreen", url, i));
+                StartCoroutine(LoadPicture("AdFullscreen", url, i));
             }
 
             url = infomation["notifications"][i]["AdImage"].ToString();
@@ -125,7 +124,7 @@ public class LoadDataFromServer : MonoBehaviour {
             }
             else
             {
-                StartCoroutine(SetUpAds("AdImage", url, i));
+                StartCoroutine(LoadPicture("AdImage", url, i));
             }
 
             url = infomation["notifications"][i]["AdRectangle"].ToString();
@@ -136,7 +135,7 @@ public class LoadDataFromServer : MonoBehaviour {
             }
             else
             {
-                StartCoroutine(SetUpAds("AdRectangle", url, i));
+                StartCoroutine(LoadPicture("AdRectangle", url, i));
             }
 
             infomationApp[i].AppId = infomation["notifications"][i]["AppId"].ToString();
@@ -144,7 +143,7 @@ public class LoadDataFromServer : MonoBehaviour {
             infomationApp[i].Title = infomation["notifications"][i]["Title"].ToString();
             infomationApp[i].URL = infomation["notifications"][i]["URL"].ToString();
         }
-        if (countState >= size * 3)
+        if (picturesLoaded >= size * 3)
         {
             isDone = true;
         }
@@ -216,7 +215,7 @@ public class LoadDataFromServer : MonoBehaviour {
             {
                 if (img.LoadImage(File.ReadAllBytes(path)) == true)
                 {
-                    countState++;
+                    picturesLoaded++;
                     return img;
                 }
                 else

@@ -47,7 +47,7 @@ public class LoadingSetting : MonoBehaviour
     {
         // Indices run upward and each unlocked one overwrites the last, so the highest unlocked
         // index wins, and SetLand runs once for each of them.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < animationName.Length; i++)
         {
             if (PlayerPrefs.GetInt("UnLock" + i) == 1)
             {

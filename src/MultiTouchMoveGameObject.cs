@@ -36,13 +36,12 @@ public class MultiTouchMoveGameObject : MonoBehaviour {
 				// Every touch is tested against every camera, so an object seen by two cameras can
 				// be moved twice in one frame.
 				for(int j=0;j<Camera.allCamerasCount;j++) {
-					Ray cast = Camera.allCameras[j].ScreenPointToRay(Input.GetTouch(i).position);
+					Ray ray = Camera.allCameras[j].ScreenPointToRay(Input.GetTouch(i).position);
 				
-					if ( Physics.Raycast( cast, out hit)) {
+					if ( Physics.Raycast( ray, out hit)) {
 						if(hit.collider.gameObject.tag == touchTag) {
 							// Keeps the object's own z so dragging moves it only in the x-y plane.
-							Vector3 newPos = new Vector3(hit.point.x, hit.point.y, hit.collider.gameObject.transform.position.z);
-							hit.collider.gameObject.transform.position = newPos;
+							hit.collider.gameObject.transform.position = new Vector3(hit.point.x, hit.point.y, hit.collider.gameObject.transform.position.z);
 						}
 					}
 				}

@@ -10,7 +10,7 @@ public class Scroll : MonoBehaviour
 
     Vector3 grabOffset;
     Vector3 slidePosition;
-    float inputX;
+    float grabX;
     int currentPage;
     int touchCount;
     bool isSlided;
@@ -180,7 +180,7 @@ public class Scroll : MonoBehaviour
                 touchCount = Input.touchCount;
                 Scroll.isSlide = true;
                 startSlide = true;
-                inputX = mousePos.x;
+                grabX = mousePos.x;
                 iTween.Stop(gameObject);
                 grabOffset = mousePos - transform.position;
             }
@@ -204,11 +204,11 @@ public class Scroll : MonoBehaviour
                     isSlided = true;
                     // A swipe of more than 4 world units from the grab point moves one page.
                     // Anything shorter snaps back to page currentPage.
-                    if (mousePos.x < inputX - 4)
+                    if (mousePos.x < grabX - 4)
                     {
                         iTween.MoveTo(gameObject, new Vector3(currentPage * -15 - 15, 0, 0), timeScroll);
                     }
-                    else if (mousePos.x > inputX + 4)
+                    else if (mousePos.x > grabX + 4)
                     {
                         iTween.MoveTo(gameObject, new Vector3(currentPage * -15 + 15, 0, 0), timeScroll);
                     }
@@ -217,7 +217,7 @@ public class Scroll : MonoBehaviour
                         iTween.MoveTo(gameObject, new Vector3(currentPage * -15, 0, 0), timeScroll);
                     }
 
-                    if (mousePos.x == inputX)
+                    if (mousePos.x == grabX)
                     {
                         Scroll.isSlide = false;
                     }

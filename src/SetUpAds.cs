@@ -54,14 +54,14 @@ public class SetUpAds : MonoBehaviour {
                 continue;
             }
 
-            GameObject game = Instantiate(lable, new Vector3(0, count * -12, 1), Quaternion.identity);
+            GameObject labelObject = Instantiate(lable, new Vector3(0, count * -12, 1), Quaternion.identity);
             count++;
-            LableConstruction infomation = game.GetComponent<LableConstruction>();
-            StartCoroutine(LoadAdRectangle(infomation, LoadDataFromServer.infomationApp[i].AdRectangle));
-            StartCoroutine(LoadAdImage(infomation, LoadDataFromServer.infomationApp[i].AdImage));
-            infomation.nameGame.text = LoadDataFromServer.infomationApp[i].Title;
-            infomation.buttonURL.name = LoadDataFromServer.infomationApp[i].URL;
-            infomation.index = i;
+            LableConstruction label = labelObject.GetComponent<LableConstruction>();
+            StartCoroutine(LoadAdRectangle(label, LoadDataFromServer.infomationApp[i].AdRectangle));
+            StartCoroutine(LoadAdImage(label, LoadDataFromServer.infomationApp[i].AdImage));
+            label.nameGame.text = LoadDataFromServer.infomationApp[i].Title;
+            label.buttonURL.name = LoadDataFromServer.infomationApp[i].URL;
+            label.index = i;
         }
         if (sizeInfomationApp > 0)
         {

@@ -20,8 +20,8 @@ public class TouchManager : MonoBehaviour {
 		// Cameras are tried from last to first; a press stops at the first camera that hits, and
 		// that object is kept in touchOld.
 		for (int i=Camera.allCamerasCount-1;i>=0;i--) {
-			Ray cast = Camera.allCameras [i].ScreenPointToRay (Input.mousePosition);
-			if ( Physics.Raycast(cast, out hit)) {
+			Ray ray = Camera.allCameras [i].ScreenPointToRay (Input.mousePosition);
+			if ( Physics.Raycast(ray, out hit)) {
 				if(Input.GetMouseButtonDown(0)) {
 					touchOld = hit.collider.gameObject;
 					// RequireReceiver logs an error if no component on this object handles
